@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class AniShot : FsmBase
+{
+    AnimatorType idel;
+    /// <summary>
+    /// fsmMananger must not be null, because the idle type is read from it here.
+    /// </summary>
+    public AniShot(Animation animator, AnimatorType animatorType,FsmMananger fsmMananger, float time = 0)
+    {
+        m_FsmBase(animator, animatorType, time);
+        idel = fsmMananger.ZombiesBasic.aniBank.idel;
+        FsmMananger = fsmMananger;
+    }
+
+    public override void OnStart(AnimatorType animator, bool CutType = false)
+    {
+        if (cutanimatorType == AnimatorType.None)
+        {
+            cutanimatorType = animator;
+        }
+        else if (cutanimatorType == animator)
+        {
+            return;
+        }
+        satrtTime = Time.time;
+        Animation.CrossFade(Aniname+"" , 0.2f);
+    }
+
+    public override void OnExit()
+    {
+        cutanimatorType = AnimatorType.None;
+        satrtTime = 0;
+    }
+
+    /// <summary>
+    /// Every AttackTime seconds the shot clip replays. In between, idle is queued to play now at
+    /// idle speed.
+    /// </summary>
+    public override void OnUpdate()
+    {
+        AttackTime = FsmMananger.IsMiuns? AttackTime+AttackTime*1f:AttackTime;
+        if (Time.time - satrtTime > AttackTime)
+        {
+            Animation.CrossFade(Aniname+"", 0.2f);
+            satrtTime = Time.time;
+        }
+        else
+        {
+            Animation.CrossFadeQueued(idel + "", 0.2f, QueueMode.PlayNow);
+            FsmMananger.SetIdelSpeed();
+        }
+        
+    }
+
+}

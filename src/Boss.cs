@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Boss : Zombies
+{
+    /// <summary>
+    /// Swaps in AniBankBoss, wired to this zombie's FSM manager, animator and data.
+    /// </summary>
+    public override void NewAniBrand()
+    {
+        aniBank = new AniBankBoss();
+        aniBank.m_AniBank(FsmCom.M_FsmMananger, m_Animator,heroesData,this);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no fields or methods.
+/// </summary>
+public class CreateRagdoll 
+{
+}
