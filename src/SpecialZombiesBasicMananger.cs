@@ -65,7 +65,7 @@ public class SpecialZombiesBasicMananger
 
         specialBasic = zombiesDic[specialEnemy];
         var WaitBack = specialBasic.GetZombiesSpecialStaet();
-        if (WaitBack == ZombiesSpecialStaet.None)
+        if (WaitBack == GameEnum.ZombiesSpecialStaet.None)
         {
             specialBasic.OnStart();
         }

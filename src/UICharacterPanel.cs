@@ -1170,7 +1170,7 @@ public class UICharacterPanel : UIBase
 
 	bool CanThrowItem()
 	{
-		return character.status == CharacterControllerr.Status.loadBullet || character.status == CharacterControllerr.Status.zoom || character.status == CharacterControllerr.Status.reload;
+		return character.status == CharacterControllerr.Status.idle || character.status == CharacterControllerr.Status.zoom || character.status == CharacterControllerr.Status.reload;
 	}
 
 	IEnumerator waitSkillCD(int id)

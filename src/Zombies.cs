@@ -320,7 +320,7 @@ public class Zombies : ZombiesBasic
                     if (MovezombieState == GameEnum.ZombieState.Walk)
                     {
                         WalkOutRunIsLock = true;
-                        if (heroesData.boos_Critters == BossCritters.Critters)
+                        if (heroesData.boos_Critters == GameEnum.Boos_Critters.Critters)
                         {
                             WalkCutWalk = true;
                         }
@@ -633,4 +633,35 @@ public class Zombies : ZombiesBasic
         Debug.LogError(other.name);
     }
 
+    public override void RegisterAniEvent(Animation animator)
+    {
+        GetComponentInChildren<AniEvent>().EventAdd(animator);
+    }
+
+    public override void AttackEvent(float damge)
+    {
+        GetComponentInChildren<AniEvent>().PlayerDamge(damge);
+    }
+
+    public override void Die()
+    {
+        M_die();
+    }
+
+    /// <summary>
+    /// A ranged zombie's clips carry no damage event, so from its attack point it hurts the player
+    /// every AttackTime seconds while it lives and attacks (not while asleep or stopped).
+    /// </summary>
+    System.Collections.IEnumerator LongAttack()
+    {
+        while (m_Hp > 0 && !IsDie)
+        {
+            yield return new WaitForSeconds(heroesData.AttackTime);
+            if (m_Hp > 0 && !IsDie && !m_Stop && m_ZombieState == GameEnum.ZombieState.Attack && AuxiliaryState != GameEnum.ZombieState.SkillMiuns)
+            {
+                AttackEvent(heroesData.Damage);
+                EventCenter.Broadcast(EventTypeEnum.BeFarHitImage);
+            }
+        }
+    }
 }

@@ -1,0 +1,12 @@
+/// <summary>
+/// A zombie's special ability (ZombiesData.Special). One means none.
+/// </summary>
+public enum SpecialEnemy
+{
+    One,
+    Cure,
+    Destruction,
+    Dash,
+    Invincible,
+    Resurgence
+}
