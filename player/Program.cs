@@ -14,6 +14,7 @@ public static class Program
     public static int Main(string[] args)
     {
         Scenes.UseProjectFolder();
+        LogCollector.Start(NetEngine.Config.LOGSERVERURL);
         Scenes.Start();
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -118,7 +119,20 @@ public static class Program
         foreach (GameObject go in Active())
         {
             Text text = go.GetComponent<Text>();
-            if (text != null && text.enabled && text.text.Length > 0) output.WriteLine(PathOf(go.transform) + ": " + text.text);
+            if (text != null && text.enabled && text.text.Length > 0 && Shown(go.transform)) output.WriteLine(PathOf(go.transform) + ": " + text.text);
         }
+    }
+
+    /// <summary>
+    /// A panel hidden by a CanvasGroup faded to nothing (as a closed panel is) is not drawn.
+    /// </summary>
+    static bool Shown(Transform t)
+    {
+        for (; t != null; t = t.parent)
+        {
+            CanvasGroup group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha <= 0) return false;
+        }
+        return true;
     }
 }

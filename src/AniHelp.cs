@@ -41,14 +41,17 @@ public class AniHelp : MonoBehaviour
         transform.position = m_Vector3;
 
         Button = GameObject.FindGameObjectWithTag("Ani").GetComponent<Button>();
-        animation = GetComponent<Animation>();
+        animation = GetComponentInChildren<Animation>();
         NavMeshAgent = GetComponent<NavMeshAgent>();
 
         // Any listeners already on the button stay. This one is added alongside them.
         Button.onClick.AddListener(() => OnUpdate());
         FsmCom = new FsmCom();
+        FsmCom.M_FsmMananger = new FsmMananger();
+        FsmCom.M_FsmMananger.LoadFsmMananger(GetComponent<ZombiesBasic>());
 
         AddAnimatorType(FsmCom.M_FsmMananger, animation);
+        FsmCom.M_FsmMananger.LoadIdelState();
         AnimatorType = AnimatorType.Idle_1;
         isactive = true;
     }

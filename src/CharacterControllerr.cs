@@ -273,6 +273,7 @@ public class CharacterControllerr : MonoBehaviour {
         deathEffect = FpsCamera.GetComponent<Colorful.Grayscale>();
         infiniteEffect = FpsCamera.GetComponent<Colorful.LensDistortionBlur>();
         EventCenter.AddListener<float>(EventTypeEnum.FortBeHit, FortBeHit);
+        EventCenter.AddListener<float>(EventTypeEnum.PlayerBeHit, BeHit);
         EventCenter.AddListener<float>(EventTypeEnum.PlayerAddHp, AddHp);
         EventCenter.AddListener<int,bool,int>(EventTypeEnum.ShotAwared,SetShotWared);
         EventCenter.AddListener(EventTypeEnum.BeFarHitImage,BeFarHit);
@@ -296,6 +297,7 @@ public class CharacterControllerr : MonoBehaviour {
     private void OnDestroy()
     {
         EventCenter.RemoveListener<float>(EventTypeEnum.FortBeHit, FortBeHit);
+        EventCenter.RemoveListener<float>(EventTypeEnum.PlayerBeHit, BeHit);
         EventCenter.RemoveListener<float>(EventTypeEnum.PlayerAddHp, AddHp);
         EventCenter.RemoveListener(EventTypeEnum.BeFarHitImage, BeFarHit);
         EventCenter.RemoveListener(EventTypeEnum.SendCharactorInfo, SendCharactorInfo);

@@ -13,5 +13,10 @@ namespace NetEngine
         /// 渠道 The store the build goes to.
         /// </summary>
         public const string TGGACHANNELID = "GooglePlay";
+        /// <summary>
+        /// Where LogServerManager posts its events: the analytics collector on this machine
+        /// (stubs/Sdk/LogCollector.cs), since the game's own server can't be had.
+        /// </summary>
+        public const string LOGSERVERURL = "http://127.0.0.1:3636/event/";
     }
 }

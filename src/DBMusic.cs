@@ -41,5 +41,9 @@ public enum DBMusic
     // Balance
     GameOver,
     lose,
-    StarFall
+    StarFall,
+    // music (AudioMananger.BGMPlay)
+    SelectBgm,
+    BGM1,
+    BGM2
 }

@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 /// </summary>
 public class LogServerManager : MonoSingleton<LogServerManager>
 {
-    private string url = "http://analytics.example:3636/event/";
+    private string url = NetEngine.Config.LOGSERVERURL;
     // Start is called before the first frame update
     //数据展示键
     Dictionary<string, NeedSend> ma = new Dictionary<string, NeedSend>();

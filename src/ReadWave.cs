@@ -190,8 +190,8 @@ public class ReadWave : MonoBehaviour
                     zombies.OnActive();
                     zombies.BornAtpoint = hatchTran[Random.Range(0,hatchTran.Count)];
                     // The integer Random.Range excludes its upper bound, so this picks 0 or 1, an
-                    // even split between the two sides.
-                    zombies.MovezombieState = Random.Range(0, 2) == 0?GameEnum.ZombieState.RightSpwan:GameEnum.ZombieState.LeftSpwan;
+                    // even split between running and walking.
+                    zombies.MovezombieState = Random.Range(0, 2) == 0?GameEnum.ZombieState.Run:GameEnum.ZombieState.Walk;
                     zombies.EnemyId = prefar;
                     EenemyDic[i].Add(zombies);
                 }

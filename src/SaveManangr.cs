@@ -37,8 +37,6 @@ public class SaveManangr
     [JsonProperty]
     private Dictionary<string, int> pariseDic = new Dictionary<string, int>();
 
-    private GameObject saveObj;
-
     /// <summary>
     /// Lists are replaced rather than added to, and the reward times stay the strings they were.
     /// </summary>
@@ -54,18 +52,11 @@ public class SaveManangr
     }
 
     /// <summary>
-    /// Called from MyGame.Awake once the tables are loaded, so the lists are filled to their size
-    /// here too; a second call keeps the first object.
+    /// Called from MyGame.Awake once the tables are loaded.
     /// </summary>
     public void InstanceObj()
     {
-        FillLists();
-        if (saveObj != null)
-        {
-            return;
-        }
-        saveObj = new GameObject("SaveManangr");
-        saveObj.AddComponent<SaveObj>();
+        new GameObject("SaveManangr").AddComponent<SaveObj>();
     }
 
     /// <summary>
@@ -108,6 +99,7 @@ public class SaveManangr
             pariseDic = new Dictionary<string, int>();
         }
         bool isNew = PlayerInfo == null;
+        Debug.Log((isNew ? "新玩家 " : "读取存档 ") + SavePath);
         if (isNew)
         {
             PlayerInfo = NewPlayer();

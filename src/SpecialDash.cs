@@ -8,7 +8,7 @@ using UnityEngine;
 public class SpecialDash : SpecialBasic
 {
     /// <summary>
-    /// Seconds left of the cooling.
+    /// When the cooling ends (Time.time), as zombies tick every other fixed step.
     /// </summary>
     float time;
     float runSpeed;
@@ -78,7 +78,7 @@ public class SpecialDash : SpecialBasic
             return;
         }
         zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.Cooling;
-        time = collingTime;
+        time = Time.time + collingTime;
     }
 
     /// <summary>
@@ -86,8 +86,7 @@ public class SpecialDash : SpecialBasic
     /// </summary>
     public override void OnCooling()
     {
-        time -= Time.deltaTime;
-        if (time > 0)
+        if (Time.time < time)
         {
             return;
         }

@@ -7,7 +7,8 @@ using UnityEngine;
 public class SpecialInvincible : SpecialBasic
 {
     /// <summary>
-    /// Seconds left of the running or the cooling phase.
+    /// When the running or the cooling phase ends (Time.time). Zombies tick every other fixed
+    /// step, so a count down by Time.deltaTime would run at half speed.
     /// </summary>
     float time;
     float invincibleTime;
@@ -24,7 +25,7 @@ public class SpecialInvincible : SpecialBasic
     {
         OnGetState();
         zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.Update;
-        time = invincibleTime;
+        time = Time.time + invincibleTime;
         m_ZombiesBasic.M_hit = GameEnum.ZombieState.Invincible;
         m_ZombiesBasic.PlayEffects(true);
     }
@@ -42,8 +43,7 @@ public class SpecialInvincible : SpecialBasic
     {
         if (zombiesSpecialStaet == GameEnum.ZombiesSpecialStaet.Update)
         {
-            time -= Time.deltaTime;
-            if (time <= 0)
+            if (Time.time >= time)
             {
                 OnExit();
             }
@@ -68,8 +68,14 @@ public class SpecialInvincible : SpecialBasic
             m_ZombiesBasic.M_hit = GameEnum.ZombieState.One;
         }
         m_ZombiesBasic.PlayEffects(false);
+        // Zombies.Hit stopped the agent for the hits this ability took without a knockback, and
+        // a zombie still in its move state is not started again by AniCut, so it goes on here.
+        if (m_ZombiesBasic.m_NavMeshAgent.isActiveAndEnabled && m_ZombiesBasic.m_ZombieState == m_ZombiesBasic.MovezombieState)
+        {
+            m_ZombiesBasic.m_NavMeshAgent.isStopped = false;
+        }
         zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.Cooling;
-        time = collingTime;
+        time = Time.time + collingTime;
     }
 
     /// <summary>
@@ -78,8 +84,7 @@ public class SpecialInvincible : SpecialBasic
     /// </summary>
     public override void OnCooling()
     {
-        time -= Time.deltaTime;
-        if (time > 0)
+        if (Time.time < time)
         {
             return;
         }

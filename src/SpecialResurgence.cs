@@ -7,7 +7,7 @@ using UnityEngine;
 public class SpecialResurgence : SpecialBasic
 {
     /// <summary>
-    /// Seconds left of the cooling.
+    /// When the cooling ends (Time.time), as zombies tick every other fixed step.
     /// </summary>
     float time;
     float cureHp;
@@ -33,7 +33,7 @@ public class SpecialResurgence : SpecialBasic
         float hp = m_ZombiesBasic.m_Hp + cureHp;
         m_ZombiesBasic.m_Hp = hp > m_ZombiesBasic.heroesData.Hp ? m_ZombiesBasic.heroesData.Hp : hp;
         zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.Cooling;
-        time = collingTime;
+        time = Time.time + collingTime;
     }
 
     /// <summary>
@@ -66,8 +66,7 @@ public class SpecialResurgence : SpecialBasic
     /// </summary>
     public override void OnCooling()
     {
-        time -= Time.deltaTime;
-        if (time > 0)
+        if (Time.time < time)
         {
             return;
         }

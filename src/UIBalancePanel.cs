@@ -110,7 +110,7 @@ public class UIBalancePanel :UIBase
         float value = MonoSingleton<MediumManager>.Instance.FinalHp;
         Debug.LogError(value);
         int moneyCount = 0;
-        WaveDataStage waveDatas = ZombiesDataMananger.GetWaveData(SaveManangr.Get.PlayerInfo.wave);
+        WaveDataStage waveDatas = ZombiesDataMananger.GetWaveData(MonoSingleton<MediumManager>.Instance.SelectWave);
         int Level = 0;
         // FinalHp is read as a fraction. Above 0 and below 0.3 gives bronze, below 0.6 silver, and
         // up to 1 gold. Zero or less is a loss with Level 0 and no medal money. Above 1 also

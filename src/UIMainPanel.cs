@@ -103,6 +103,7 @@ public class UIMainPanel : UIBase
             PariseConfirmcON.gameObject.SetActive(false);
             //感谢奖励
             SaveManangr.Get.PlayerInfo.money += 2000;
+            ShowMoney();
             SaveManangr.Get.SetSaveParise("Praise", 0);
             PriseButton.SetActive(false);
         };

@@ -61,7 +61,7 @@ public class UISettingPanel : UIBase
         canvasGroup.blocksRaycasts = true;
 
         SetBgEffect(this.gameObject, 1f, 0.04f);
-        btn_Back.image.DOFade(0.55f, 0.04f).SetDelay(0.02f);
+        btn_Back.image.DOFade(0.55f, 0.04f).SetDelay(0.02f).SetUpdate(true);
         isSettingNow(true);
 
         scene = SceneManager.GetActiveScene();

@@ -245,7 +245,7 @@ public class Zombies : ZombiesBasic
         // and deals no damage.
         if (heroesData.Special == SpecialEnemy.Invincible)
         {
-            if (specialZombiesBasic.SpecialEnemy == SpecialEnemy.One)
+            if (specialZombiesBasic.ThisspecialEnemy == SpecialEnemy.One)
             {
                 specialZombiesBasic.TriggleEvent(heroesData.Special);
                 return;

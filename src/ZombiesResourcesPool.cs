@@ -106,10 +106,11 @@ public class ZombiesResourcesPool : MonoBehaviour
                     Destroy(list[i].gameObject);
                 }
             }
-            // Walks backwards so RemoveAt doesn't shift entries that are still to be checked.
+            // Walks backwards so RemoveAt doesn't shift entries that are still to be checked. The
+            // destroyed ones go by index too, as Destroy takes effect only at the end of the frame.
             for (int i = list.Count - 1; i >= 0; i--)
             {
-                if (list[i] == null)
+                if (i > 5 || list[i] == null)
                 {
                     list.RemoveAt(i);
                 }

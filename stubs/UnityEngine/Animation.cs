@@ -199,6 +199,9 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value) { m_Params[name] = value; }
 
+        // As in Unity (keepAnimatorStateOnDisable off), a disabled Animator goes back to its defaults.
+        internal override void EngineDisable() { m_Params.Clear(); }
+
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             string state = null;

@@ -27,7 +27,13 @@ namespace UnityEngine
             return true;
         }
 
-        public static bool Click(GameObject go) { return Down(go) && Up(go); }
+        // A press and a lift; a button that hides itself on the press was still pressed.
+        public static bool Click(GameObject go)
+        {
+            if (!Down(go)) return false;
+            Up(go);
+            return true;
+        }
 
         // A finger drag from the middle of the screen, over a few frames; the mouse follows it, as
         // Unity simulates the mouse from touches.

@@ -19,7 +19,7 @@ namespace UnityEngine
 
         // Application.persistentDataPath: where the save goes; a test or a second player points it elsewhere.
         public static string DataPath { get; set; } =
-            System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "zombie-defence");
+            System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "zombie-defence");
 
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<Component> s_Components = new List<Component>();
