@@ -280,6 +280,11 @@ public class Zombies : ZombiesBasic
             ShowDmageText(HitHp, false, trans);
             m_Hp -= HitHp;
             AudioMananger.GetAudioMananger().PalyerEmenySoundPlay(heroesData.behit, 1f, transform);
+            // A Resurgence-type zombie that survives a hit recovers, once per cooling.
+            if (heroesData.Special == SpecialEnemy.Resurgence)
+            {
+                specialZombiesBasic.TriggleEvent(heroesData.Special);
+            }
         }
 
         ParticleSystem.transform.position = trans;

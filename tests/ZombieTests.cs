@@ -187,6 +187,22 @@ public class ZombieTests
     }
 
     [Fact]
+    public void AResurgentZombieRecoversFromAHitOncePerCooling()
+    {
+        using var play = Battle(1, new[] { 7 }, new[] { 1 });
+        ZombiesBasic zombie = Wave(0)[0];
+        play.Do("wait 4");
+        ZombiesData data = zombie.heroesData;
+        Shoot(zombie, "middle", 50);
+        Assert.Equal(data.Hp - 50 + data.CureHp, zombie.m_Hp);
+        Shoot(zombie, "middle", 10);
+        Assert.Equal(data.Hp - 60 + data.CureHp, zombie.m_Hp);
+        play.Do("wait " + (data.CollingTime + 0.2f));
+        Shoot(zombie, "middle", 10);
+        Assert.Equal(data.Hp - 70 + 2 * data.CureHp, zombie.m_Hp);
+    }
+
+    [Fact]
     public void AWalkingDasherRunsOnceHitAndABomberBlowsUpAtTheFortHurtingWhatIsNear()
     {
         using var play = Battle(1, new[] { 1, 5, 4 }, new[] { 1 });
