@@ -141,20 +141,23 @@ namespace DG.Tweening
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return Add(duration, null, () =>
+            return Float(null, () => getter(), v => setter(v), endValue, duration);
+        }
+
+        // A number from where it stands when the tween starts to endValue (adding up over
+        // incremental loops).
+        internal static Tweener Float(UnityEngine.Object target, Func<float> get, Action<float> set, float endValue, float duration)
+        {
+            return Add(duration, target, () =>
             {
-                float from = getter();
-                return (loop, e) => setter(from + (endValue - from) * (loop + e));
+                float from = get();
+                return (loop, e) => set(from + (endValue - from) * (loop + e));
             });
         }
 
         public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
         {
-            return Add(duration, null, () =>
-            {
-                int from = getter();
-                return (loop, e) => setter((int)Math.Round(from + (endValue - from) * (loop + e)));
-            });
+            return Float(null, () => getter(), v => setter((int)Math.Round(v)), endValue, duration);
         }
 
         public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
@@ -213,28 +216,19 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static Tweener Fade(UnityEngine.Object target, Func<float> get, Action<float> set, float endValue, float duration)
-        {
-            return DOTween.Add(duration, target, () =>
-            {
-                float from = get();
-                return (loop, e) => set(from + (endValue - from) * e);
-            });
-        }
-
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
-            return Fade(target, () => target.color.a, a => { Color c = target.color; c.a = a; target.color = c; }, endValue, duration);
+            return DOTween.Float(target, () => target.color.a, a => { Color c = target.color; c.a = a; target.color = c; }, endValue, duration);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            return Fade(target, () => target.alpha, a => target.alpha = a, endValue, duration);
+            return DOTween.Float(target, () => target.alpha, a => target.alpha = a, endValue, duration);
         }
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            return Fade(target, () => target.color.a, a => { Color c = target.color; c.a = a; target.color = c; }, endValue, duration);
+            return DOTween.Float(target, () => target.color.a, a => { Color c = target.color; c.a = a; target.color = c; }, endValue, duration);
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
@@ -249,30 +243,12 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.Add(duration, target, () =>
-            {
-                float from = target.localPosition.x;
-                return (loop, e) =>
-                {
-                    Vector3 p = target.localPosition;
-                    p.x = from + (endValue - from) * (loop + e);
-                    target.localPosition = p;
-                };
-            });
+            return DOTween.Float(target, () => target.localPosition.x, x => { Vector3 p = target.localPosition; p.x = x; target.localPosition = p; }, endValue, duration);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.Add(duration, target, () =>
-            {
-                float from = target.localPosition.y;
-                return (loop, e) =>
-                {
-                    Vector3 p = target.localPosition;
-                    p.y = from + (endValue - from) * (loop + e);
-                    target.localPosition = p;
-                };
-            });
+            return DOTween.Float(target, () => target.localPosition.y, y => { Vector3 p = target.localPosition; p.y = y; target.localPosition = p; }, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -287,16 +263,7 @@ namespace DG.Tweening
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            return DOTween.Add(duration, target, () =>
-            {
-                float from = target.localScale.y;
-                return (loop, e) =>
-                {
-                    Vector3 s = target.localScale;
-                    s.y = from + (endValue - from) * (loop + e);
-                    target.localScale = s;
-                };
-            });
+            return DOTween.Float(target, () => target.localScale.y, y => { Vector3 v = target.localScale; v.y = y; target.localScale = v; }, endValue, duration);
         }
 
         // Fast: each angle takes the short way round.

@@ -63,7 +63,5 @@ namespace UnityEngine
             Input.s_Touches.Add(new Touch { fingerId = finger, position = position, phase = phase });
             Input.s_Touches.Sort((a, b) => a.fingerId.CompareTo(b.fingerId));
         }
-
-        public static void PressKey(KeyCode key) { Input.s_KeysDown.Add(key); }
     }
 }

@@ -84,8 +84,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
 
-        internal float GetFloat(string name) { return m_Floats.TryGetValue(name, out float v) ? v : 0; }
-
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
 
         Texture GetTexture(string name) { return m_Textures.TryGetValue(name, out Texture t) ? t : null; }
@@ -179,7 +177,7 @@ namespace UnityEngine
         public float length = 1;
     }
 
-    // Plays nothing aloud: it keeps what it was asked to play, for as long as the clip lasts.
+    // Plays nothing aloud: it plays for as long as the clip lasts.
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -189,23 +187,16 @@ namespace UnityEngine
         public bool mute;
         public bool playOnAwake = true;
         [NonSerialized] float m_Left;
-        [NonSerialized] internal readonly List<AudioClip> m_Played = new List<AudioClip>();
 
         public bool isPlaying { get { return m_Left > 0; } }
 
         public void Play()
         {
             if (clip == null) return;
-            m_Played.Add(clip);
             m_Left = loop ? float.PositiveInfinity : clip.length / Math.Max(0.01f, Math.Abs(pitch));
         }
 
         public void Stop() { m_Left = 0; }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1)
-        {
-            if (clip != null) m_Played.Add(clip);
-        }
 
         internal override bool Ticks { get { return true; } }
 

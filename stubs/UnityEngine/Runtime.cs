@@ -87,7 +87,6 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly List<Touch> s_Touches = new List<Touch>();
-        internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
         internal static bool s_Mouse, s_MouseDown, s_MouseUp;
 
         public static int touchCount { get { return s_Touches.Count; } }
@@ -102,12 +101,12 @@ namespace UnityEngine
 
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
 
-        public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
+        // The device has no keyboard.
+        public static bool GetKeyDown(KeyCode key) { return false; }
 
         internal static void EndFrame()
         {
             s_MouseDown = s_MouseUp = false;
-            s_KeysDown.Clear();
             for (int i = s_Touches.Count - 1; i >= 0; i--)
             {
                 Touch t = s_Touches[i];
@@ -123,7 +122,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_Touches.Clear();
-            s_KeysDown.Clear();
             s_Mouse = s_MouseDown = s_MouseUp = false;
         }
     }

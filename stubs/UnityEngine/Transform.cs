@@ -178,11 +178,5 @@ namespace UnityEngine
         [SerializeField] internal Vector2 m_SizeDelta = new Vector2(100, 100);
 
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-
-        public Vector2 anchoredPosition
-        {
-            get { return localPosition; }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
     }
 }
