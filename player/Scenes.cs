@@ -92,7 +92,7 @@ public static class Scenes
     /// The scene's Resource object, with its lists filled from the Resources folders as its own
     /// loaders do in the editor, before it wakes.
     /// </summary>
-    static void AddResource(List<string> roots)
+    public static void AddResource(List<string> roots)
     {
         var go = new GameObject("Resource");
         go.SetActive(false);

@@ -169,16 +169,7 @@ public class ToolsTests
         Host.Reset();
         Host.DataPath = Path.Combine(Path.GetTempPath(), "zd-tools-" + Guid.NewGuid().ToString("N"));
         new GameObject("MyGame").AddComponent<MyGame>();
-        var go = new GameObject("Resource");
-        go.SetActive(false);
-        Resource resource = go.AddComponent<Resource>();
-        resource.LoadEnemyObj("Zombies", true);
-        resource.LoadEnemyObj("Audio", false);
-        resource.LoadLevelObject();
-        resource.reUIPanels = new List<ReUIPanel>();
-        resource.reParticles = new List<ReParticle>();
-        resource.reSkillSprite = new List<ReSkillSprite>();
-        go.SetActive(true);
+        Scenes.AddResource(new List<string>());
         MediumManager.Instance.SelectWave = 1;
         new GameObject("LoadLevel").AddComponent<LoadLevel>();
         for (int i = 0; i < 500 && (ReadWave._readWave.zombiesBasics.Count == 0 || ReadWave._readWave.zombiesBasics[0].m_Stop); i++) Host.Step();
