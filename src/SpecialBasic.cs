@@ -19,4 +19,21 @@ public abstract class SpecialBasic
     public abstract void OnCooling();
 
     public abstract GameEnum.ZombiesSpecialStaet GetZombiesSpecialStaet();
+
+    /// <summary>
+    /// Once Time.time reaches end the cooling is over, and the zombie's manager is freed from this
+    /// ability so that the next trigger starts it again.
+    /// </summary>
+    protected void EndCooling(float end, SpecialEnemy ability)
+    {
+        if (Time.time < end)
+        {
+            return;
+        }
+        zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.None;
+        if (m_ZombiesBasic.specialZombiesBasic.ThisspecialEnemy == ability)
+        {
+            m_ZombiesBasic.specialZombiesBasic.ThisspecialEnemy = SpecialEnemy.One;
+        }
+    }
 }

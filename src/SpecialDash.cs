@@ -81,20 +81,9 @@ public class SpecialDash : SpecialBasic
         time = Time.time + collingTime;
     }
 
-    /// <summary>
-    /// When the cooling is over, the zombie's manager is freed so that the next hit dashes again.
-    /// </summary>
     public override void OnCooling()
     {
-        if (Time.time < time)
-        {
-            return;
-        }
-        zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.None;
-        if (m_ZombiesBasic.specialZombiesBasic.ThisspecialEnemy == SpecialEnemy.Dash)
-        {
-            m_ZombiesBasic.specialZombiesBasic.ThisspecialEnemy = SpecialEnemy.One;
-        }
+        EndCooling(time, SpecialEnemy.Dash);
     }
 
     public override GameEnum.ZombiesSpecialStaet GetZombiesSpecialStaet()

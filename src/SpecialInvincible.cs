@@ -78,21 +78,9 @@ public class SpecialInvincible : SpecialBasic
         time = Time.time + collingTime;
     }
 
-    /// <summary>
-    /// When the cooling is over, the zombie's manager is freed so that the next trigger starts
-    /// the ability again.
-    /// </summary>
     public override void OnCooling()
     {
-        if (Time.time < time)
-        {
-            return;
-        }
-        zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.None;
-        if (m_ZombiesBasic.specialZombiesBasic.ThisspecialEnemy == SpecialEnemy.Invincible)
-        {
-            m_ZombiesBasic.specialZombiesBasic.ThisspecialEnemy = SpecialEnemy.One;
-        }
+        EndCooling(time, SpecialEnemy.Invincible);
     }
 
     public override GameEnum.ZombiesSpecialStaet GetZombiesSpecialStaet()

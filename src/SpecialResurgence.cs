@@ -60,21 +60,9 @@ public class SpecialResurgence : SpecialBasic
     {
     }
 
-    /// <summary>
-    /// When the cooling is over, the zombie's manager is freed so that the next trigger heals
-    /// again.
-    /// </summary>
     public override void OnCooling()
     {
-        if (Time.time < time)
-        {
-            return;
-        }
-        zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.None;
-        if (m_ZombiesBasic.specialZombiesBasic.ThisspecialEnemy == SpecialEnemy.Resurgence)
-        {
-            m_ZombiesBasic.specialZombiesBasic.ThisspecialEnemy = SpecialEnemy.One;
-        }
+        EndCooling(time, SpecialEnemy.Resurgence);
     }
 
     public override GameEnum.ZombiesSpecialStaet GetZombiesSpecialStaet()
