@@ -182,12 +182,14 @@ public class ToolsTests
         rig.AiPoint = new GameObject("AiPoint").transform;
         Host.Step();
         Animation animation = zombie.GetComponentInChildren<Animation>();
-        foreach (AnimatorType type in new[] { AnimatorType.Idle_1, AnimatorType.Get_hit_1, AnimatorType.Attack, AnimatorType.Shout_1, AnimatorType.Walk_1 })
+        foreach (AnimatorType type in new[] { AnimatorType.Idle_1, AnimatorType.Get_hit_1, AnimatorType.Attack, AnimatorType.Shout_1, AnimatorType.Walk_1, AnimatorType.Die_1 })
         {
             rig.AnimatorType = type;
             zombie.transform.position = Vector3.zero;
             Assert.DoesNotContain("Exception", Log(() => Host.Click(button)));
-            Assert.True(type == AnimatorType.Attack ? new[] { "Attack_M_1", "Attack_L_1", "Attack_R_1" }.Any(animation.IsPlaying) : animation.IsPlaying(type.ToString()), type + " not playing");
+            Assert.True(type == AnimatorType.Attack ? new[] { "Attack_M_1", "Attack_L_1", "Attack_R_1" }.Any(animation.IsPlaying)
+                : type == AnimatorType.Die_1 ? new[] { "Death_Shooting", "Death_From_Stroke" }.Any(animation.IsPlaying)
+                : animation.IsPlaying(type.ToString()), type + " not playing");
             Assert.Equal(rig.m_Vector3, zombie.transform.position);
             Host.Run(0.3f);
         }
