@@ -9,6 +9,14 @@ public abstract class SpecialBasic
     public ZombiesBasic m_ZombiesBasic;
     public GameEnum.ZombiesSpecialStaet zombiesSpecialStaet;
     public Animation Animation;
+
+    protected SpecialBasic(ZombiesBasic zombiesBasic)
+    {
+        m_ZombiesBasic = zombiesBasic;
+        Animation = zombiesBasic.m_Animator;
+        zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.None;
+    }
+
     public abstract void OnStart();
     public abstract void OnGetState();
 

@@ -14,11 +14,8 @@ public class SpecialDash : SpecialBasic
     float runSpeed;
     float collingTime;
 
-    public SpecialDash(ZombiesBasic zombiesBasic)
+    public SpecialDash(ZombiesBasic zombiesBasic) : base(zombiesBasic)
     {
-        m_ZombiesBasic = zombiesBasic;
-        Animation = zombiesBasic.m_Animator;
-        zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.None;
     }
 
     /// <summary>

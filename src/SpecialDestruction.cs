@@ -6,11 +6,8 @@
 /// </summary>
 public class SpecialDestruction : SpecialBasic
 {
-    public SpecialDestruction(ZombiesBasic zombiesBasic)
+    public SpecialDestruction(ZombiesBasic zombiesBasic) : base(zombiesBasic)
     {
-        m_ZombiesBasic = zombiesBasic;
-        Animation = zombiesBasic.m_Animator;
-        zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.None;
     }
 
     public override void OnStart()

@@ -14,11 +14,8 @@ public class SpecialInvincible : SpecialBasic
     float invincibleTime;
     float collingTime;
 
-    public SpecialInvincible(ZombiesBasic zombiesBasic)
+    public SpecialInvincible(ZombiesBasic zombiesBasic) : base(zombiesBasic)
     {
-        m_ZombiesBasic = zombiesBasic;
-        Animation = zombiesBasic.m_Animator;
-        zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.None;
     }
 
     public override void OnStart()

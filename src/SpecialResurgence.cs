@@ -13,11 +13,8 @@ public class SpecialResurgence : SpecialBasic
     float cureHp;
     float collingTime;
 
-    public SpecialResurgence(ZombiesBasic zombiesBasic)
+    public SpecialResurgence(ZombiesBasic zombiesBasic) : base(zombiesBasic)
     {
-        m_ZombiesBasic = zombiesBasic;
-        Animation = zombiesBasic.m_Animator;
-        zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.None;
     }
 
     /// <summary>
