@@ -58,7 +58,7 @@ public class AniAttack :  FsmBase
                 satrtTime = UnityEngine.Time.time;
             }
         }
-        else
+        else if (!Animation.isPlaying)
         {
             Animation.CrossFadeQueued(IdelanimatorType + "", 0.2f, QueueMode.PlayNow);
             FsmMananger.SetIdelSpeed();

@@ -34,18 +34,18 @@ public class AniShot : FsmBase
     }
 
     /// <summary>
-    /// Every AttackTime seconds the shot clip replays. In between, idle is queued to play now at
-    /// idle speed.
+    /// Every AttackTime seconds the shot clip replays. In between, once the clip has ended, idle is
+    /// queued to play now at idle speed.
     /// </summary>
     public override void OnUpdate()
     {
-        AttackTime = FsmMananger.IsMiuns? AttackTime+AttackTime*1f:AttackTime;
-        if (Time.time - satrtTime > AttackTime)
+        float attackTime = FsmMananger.IsMiuns? AttackTime+AttackTime*1f:AttackTime;
+        if (Time.time - satrtTime > attackTime)
         {
             Animation.CrossFade(Aniname+"", 0.2f);
             satrtTime = Time.time;
         }
-        else
+        else if (!Animation.isPlaying)
         {
             Animation.CrossFadeQueued(idel + "", 0.2f, QueueMode.PlayNow);
             FsmMananger.SetIdelSpeed();

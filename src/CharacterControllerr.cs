@@ -309,9 +309,10 @@ public class CharacterControllerr : MonoBehaviour {
     public void BugCutWeapon()
     {
         // This deactivates the weapon that is currently shown, which may be the sub weapon, and
-        // then reactivates the saved main weapon.
+        // then reactivates the saved main weapon and makes it the one in hand.
         weaponList[MainWeaponId-1].SetActive(false);
         RealMainWeaponId = SaveManangr.Get.PlayerInfo.mainWeapon;
+        MainWeaponId = RealMainWeaponId;
         weaponList[RealMainWeaponId - 1].SetActive(true);
         EventCenter.Broadcast(EventTypeEnum.CallBackRevive, false);
         GetGunInfo();
@@ -1369,8 +1370,8 @@ public class CharacterControllerr : MonoBehaviour {
 
     IEnumerator waitSkillParStop(ParticleSystem particle,SkillData skillData)
     {
-        // Uses the SkillLevel field and not the per-skill level from GetSkillLevel.
-        yield return new WaitForSeconds(skillData.Length + ((skillData.FinalLength - skillData.Length) / 20f) * SkillLevel);
+        // Uses the level saved for this skill.
+        yield return new WaitForSeconds(skillData.Length + ((skillData.FinalLength - skillData.Length) / 20f) * SaveManangr.Get.PlayerInfo.SkillLevelList[skillData.ID - 1]);
         particle.Stop();
         yield return new WaitForSeconds(1);
         particle.gameObject.SetActive(false);
@@ -1441,9 +1442,9 @@ public class CharacterControllerr : MonoBehaviour {
         // A 1 second dummy tween is used only as a delay, so that damage lands during the
         // explosion sequence.
         DOTween.To(()=>a,__=>a=__,1,1).OnComplete(()=> {
-            // The hurt value grows from Hurt toward FinalHurt in the same way. When IsUse is set,
-            // full level 20 is used, which gives FinalHurt.
-            EventCenter.Broadcast(EventTypeEnum.ZomAllDamage, (skillData.Hurt + ((skillData.FinalHurt - skillData.Hurt) / 20f) *(isUse?20:SkillLevel)) ,IAmMoneyDouble);
+            // The hurt value grows from Hurt toward FinalHurt with the skill's saved level. When
+            // IsUse is set, full level 20 is used, which gives FinalHurt.
+            EventCenter.Broadcast(EventTypeEnum.ZomAllDamage, (skillData.Hurt + ((skillData.FinalHurt - skillData.Hurt) / 20f) *(isUse?20:SaveManangr.Get.PlayerInfo.SkillLevelList[skillData.ID - 1])) ,IAmMoneyDouble);
         });
         for (int i=0;i< BoomPoints.Count;i++)
         {
@@ -1868,6 +1869,8 @@ public class CharacterControllerr : MonoBehaviour {
         {
             BeHitObj[i].transform.localEulerAngles = new Vector3(0,BeHitObj[i].transform.localEulerAngles.y, BeHitObj[i].transform.localEulerAngles.z);
         }
+        // The pieces stand upright again, so the full heal below has nothing to tip back.
+        BeHitTime = 0;
 
         AddHp(0);
 

@@ -47,6 +47,7 @@ public class DamaHpManager : MonoBehaviour
 
     private Tween Tween;
     private Tween Tween2;
+    private Tween Tween3;
 
     void Start()
     {
@@ -145,18 +146,19 @@ public class DamaHpManager : MonoBehaviour
     public void HpStateMananger(Vector3 parentPoint, float dir)
     {
         // Killing with false skips OnComplete, so the old marker's fade does not fire over the new
-        // one.
+        // one, and a fade already running stops.
         if (Tween != null)
         {
             Tween.Kill(false);
             Tween2.Kill(false);
+            Tween3.Kill(false);
         }
         float value = ((638 - (dir - 178)) / 638);
         value = value < 0.5f ? 0.5f : value;
         value = value > 1 ? 1 : value;
         // Starts at zero scale and grows to the distance scale over one second.
         HeadShotImage.transform.localScale = new Vector3(0,0,0);
-        if (HeadShotImageHp.alpha == 0) HeadShotImageHp.alpha = 1;
+        HeadShotImageHp.alpha = 1;
         HeadShotImage.transform.position = MainCamera.WorldToScreenPoint(parentPoint);
 
         Tween2 = HeadShotImage.transform.DOScale(new Vector3(value, value, value), 1);
@@ -165,7 +167,7 @@ public class DamaHpManager : MonoBehaviour
         // f runs from 0 to 10 in one second. The marker rises that many world units above the hit
         // point, then fades out over 0.2 seconds.
         Tween= DOTween.To(() => f, (F) => f = F, 10, 1).OnComplete(() => {
-            HeadShotImageHp.DOFade(0, 0.2f);
+            Tween3 = HeadShotImageHp.DOFade(0, 0.2f);
         });
         Tween.OnUpdate(() => {
             HeadShotImage.transform.position = MainCamera.WorldToScreenPoint(new Vector3(parentPoint.x, parentPoint.y+f, parentPoint.z));

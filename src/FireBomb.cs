@@ -59,10 +59,9 @@ public class FireBomb : Prop
         float waittime = 0;
         while (true)
         {
-            // Both timers add a fixed 0.02 per frame, so burn time and tick rate follow frame
-            // count.
-            add += 0.02f;
-            waittime += 0.02f;
+            // Both timers add the frame's scaled time, so burn time and tick rate follow game time.
+            add += Time.deltaTime;
+            waittime += Time.deltaTime;
             yield return null;
             if (waittime >= Cd)
             {

@@ -12,7 +12,8 @@ public class FireBottle : Prop
     }
 
     /// <summary>
-    /// Only the first call counts; hp starts at 1, so damage of 1 or more ignites it.
+    /// Hits add up until it ignites, and later calls do nothing; hp starts at 1, so damage of 1 or
+    /// more in all ignites it.
     /// </summary>
     public void BeHit(float damage, ParticleSystem par, ParticleSystem fire)
     {
@@ -22,10 +23,10 @@ public class FireBottle : Prop
         }
         BoomParticle = par;
         firePar = fire;
-        HaveBoom = true;
         hp -= damage;
         if (hp <= 0)
         {
+            HaveBoom = true;
             StartCoroutine(waitToFireFirst());
         }
 

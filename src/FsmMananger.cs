@@ -176,15 +176,16 @@ public class FsmMananger
     }
 
      /// <summary>
-     /// Stops the current clip and sets its speed to 0, then marks the manager slowed. Does nothing
-     /// until a state has started.
+     /// With true, stops the current clip and sets its speed to 0, then marks the manager slowed;
+     /// with false, plays it again at its speed and clears the mark. Does nothing until a state has
+     /// started.
      /// </summary>
      public void SetAniMinus(bool trueOrFalse=false)
     {
         if (ThisAnimatorType != AnimatorType.None)
         {
-            m_FsmBase[ThisAnimatorType].SetAniMinus();
-            IsMiuns = true;
+            SetIdelSpeed(trueOrFalse);
+            IsMiuns = trueOrFalse;
         }
     }
     /// <summary>

@@ -177,7 +177,7 @@ public class ReadWave : MonoBehaviour
             {
        
                 var prefar = levelData[i].zombiesIdList[j];
-                var obj = ZombiesResourcesPool.Get.GetZombiesObj(prefar).gameObject;
+                var obj = ZombiesResourcesPool.Get.GetZombiesObj(prefar);
                 if (obj != null)
                 {
                     ZombiesData zombiesData =  ZombiesDataMananger.GetHerdData(prefar);

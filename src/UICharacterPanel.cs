@@ -308,7 +308,7 @@ public class UICharacterPanel : UIBase
 	{
 		text_Total.text = "/" + (Gun.Instance.BulletNum + Gun.Instance.BulletAdd * Gun.Instance.GunLevel);
 
-		text_NowBullet.text = text_Total.text;
+		text_NowBullet.text = text_Total.text.TrimStart('/');
 
 		character = CharacterControllerr.Instance;
 
@@ -374,9 +374,7 @@ public class UICharacterPanel : UIBase
 
         EventCenter.AddListener(EventTypeEnum.OpenHpSKill,OpenHpSkill);
 
-        EventCenter.AddListener(EventTypeEnum.DieBugWeapon, ()=> {
-            DiePanel.gameObject.SetActive(false);
-        });
+        EventCenter.AddListener(EventTypeEnum.DieBugWeapon, DieBugWeapon);
 
 		Init();
 
@@ -473,10 +471,12 @@ public class UICharacterPanel : UIBase
 
         EventCenter.RemoveListener(EventTypeEnum.OpenHpSKill, OpenHpSkill);
 
-        EventCenter.RemoveListener(EventTypeEnum.DieBugWeapon, () =>
-        {
-            DiePanel.gameObject.SetActive(false);
-        });
+        EventCenter.RemoveListener(EventTypeEnum.DieBugWeapon, DieBugWeapon);
+    }
+
+    void DieBugWeapon()
+    {
+        DiePanel.gameObject.SetActive(false);
     }
 
 	void Init()
@@ -524,8 +524,8 @@ public class UICharacterPanel : UIBase
 		DeadZombieCount = character.shotDieCout;
 
 		// Example: 15 kills out of 60 zombies sets the bar to 0.25. TotalZombieCount stays 0 when
-		// there is no wave reader.
-		MissionSliderSlow.value = (float)character.shotDieCout / TotalZombieCount;
+		// there is no wave reader, and the bar then stays at 0.
+		MissionSliderSlow.value = TotalZombieCount > 0 ? (float)character.shotDieCout / TotalZombieCount : 0;
 
 		DOTween.To(() =>
 		{
@@ -1284,9 +1284,8 @@ public class UICharacterPanel : UIBase
             Image_HpSkill.transform.DOLocalMoveX(-(transform.parent.GetComponent<RectTransform>().sizeDelta.x / 2 + Image_HpSkill.GetComponent<RectTransform>().sizeDelta.x / 2), 0.3f);
         }).OnUpdate(() =>
         {
-            // Values up to 10 get a leading zero, so 9.4 shows "00:09". At exactly 10 it shows
-            // "00:010".
-            Text_HpTime.text = "00:" + (WaitiTime > 10 ? WaitiTime.ToString("f0") : "0" + WaitiTime.ToString("f0"));
+            // Values that round below 10 get a leading zero, so 9.4 shows "00:09" and 9.5 "00:10".
+            Text_HpTime.text = "00:" + (WaitiTime >= 9.5f ? WaitiTime.ToString("f0") : "0" + WaitiTime.ToString("f0"));
         });
         Text_HpTime.text = "";
         Image_HpSkill.transform.DOLocalMoveX(-(transform.parent.GetComponent<RectTransform>().sizeDelta.x / 2 -77), 0.3f);

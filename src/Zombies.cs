@@ -167,7 +167,7 @@ public class Zombies : ZombiesBasic
                     m_ZombieState = GameEnum.ZombieState.Attack;
                 }
 
-                if (transform.localRotation.y <= -87 || transform.localRotation.y >= -22.7)
+                if (transform.localEulerAngles.y - 360 <= -87 || transform.localEulerAngles.y - 360 >= -22.7)
                 {
                     transform.DORotate(new Vector3(0, -55.83f, 0), 0.5f);
                 }
@@ -195,7 +195,7 @@ public class Zombies : ZombiesBasic
         {
             if (!IsLock)
             {
-                if (transform.localRotation.y <= -87 || transform.localRotation.y >= -22.7)
+                if (transform.localEulerAngles.y - 360 <= -87 || transform.localEulerAngles.y - 360 >= -22.7)
                 {
                     transform.DORotate(new Vector3(0, -55.83f, 0), 0.5f);
                 }
@@ -404,7 +404,7 @@ public class Zombies : ZombiesBasic
     /// </summary>
     public override void Hit(float damage, bool isawared)
     {
-        if (m_Hp < 0)
+        if (m_Hp <= 0)
             return;
         if (m_Hp - damage <= 0)
         {
@@ -510,8 +510,8 @@ public class Zombies : ZombiesBasic
                 FsmCom.CutAniPlay(aniBank.idel);
                 break;
             // Exactly one death clip plays, in this priority: self-destruct, headshot, stroke,
-            // shooting. The reserved point is freed, and the reward is broadcast with a headshot
-            // flag taken from hitTag before it is cleared. Both die and blowUp end as die.
+            // shooting. A point this zombie holds is freed, and the reward is broadcast with a
+            // headshot flag taken from hitTag before it is cleared. Both die and blowUp end as die.
             case GameEnum.ZombieState.die:
             case GameEnum.ZombieState.blowUp:
                 if (m_NavMeshAgent.isActiveAndEnabled)
@@ -537,7 +537,7 @@ public class Zombies : ZombiesBasic
                 }
 
                 Active(false);
-                if (heroesData.AttackType == AttackType.Long)
+                if (heroesData.AttackType == AttackType.Long && IsLock)
                 {
                     HeroMananger._HeroMananger.GetSetAttackPoint(false, point);
                 }

@@ -328,18 +328,26 @@ public class BattleTests
         Assert.Equal(zombie.heroesData.Hp - 10, zombie.m_Hp);
         play.Do("wait 0.5");
         Assert.Equal(zombie.heroesData.Hp - 20, zombie.m_Hp);
+        // The fire burns in game time, so it does nothing while the game is paused.
+        play.Do("click btn_Pause", "wait 1");
+        Assert.Equal(zombie.heroesData.Hp - 20, zombie.m_Hp);
     }
 
     [Fact]
     public void An_air_raid_kills_every_zombie_on_the_field()
     {
         using Play play = Battle(skill0: 8);
+        SaveManangr.Get.PlayerInfo.SkillLevelList[7] = 10;
+        float hurt = 0;
+        EventCenter.AddListener<float, bool>(EventTypeEnum.ZomAllDamage, (d, money) => hurt = d);
         Until(play, () => Alive().Count == 3, 10);
         play.Do("click btn_Skill1", "wait 2");
         Assert.Equal(3, Alive().Count);
         play.Do("wait 1");
         Assert.Empty(Alive());
         Assert.Equal(3, Rig.shotDieCout);
+        // Hurt 200 to 500 over 20 levels: 350 at level 10.
+        Assert.Equal(350, hurt);
     }
 
     [Fact]
@@ -414,6 +422,9 @@ public class BattleTests
         play.Do("click btn_Setting", "wait 1");
         Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
         Assert.Equal(1, Time.timeScale);
+        // The HUD left no listener behind.
+        var events = (System.Collections.IDictionary)typeof(EventCenter).GetField("m_EventTable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        Assert.False(events.Contains(EventTypeEnum.DieBugWeapon));
     }
 
     // ---- Job 6: lose, revive, give up ----
@@ -432,7 +443,7 @@ public class BattleTests
     [Fact]
     public void The_fallen_fort_is_revived_by_a_coin_or_a_video_and_giving_up_goes_to_Balance()
     {
-        using Play play = Battle();
+        using Play play = Battle(main: 2, sub: 1);
         PlayerInfo info = SaveManangr.Get.PlayerInfo;
         info.ReviveCoins = 1;
         Fall(play);
@@ -449,6 +460,14 @@ public class BattleTests
         play.Do("click btn_No", "click btn_WatchAds");
         Assert.Equal(1f, Time.timeScale);
         Assert.InRange(Rig.playerdata.FortHp, Rig.MaxFortHp - 60, Rig.MaxFortHp);
+
+        // Revived with the sub weapon in hand, the main weapon comes back and the switch still works.
+        play.Do("click btn_Exchange", "wait 0.5");
+        Fall(play);
+        Rig.BugCutWeapon();
+        Assert.Equal(WeaponType.Rifle, Gun.Instance.weaponType);
+        play.Do("wait 0.5", "click btn_Exchange", "wait 0.5");
+        Assert.Equal(WeaponType.Pistol, Gun.Instance.weaponType);
 
         Fall(play);
         play.Do("click btn_Cancel");

@@ -115,6 +115,10 @@ public class ZombieTests
         float fort = character.playerdata.FortHp;
         play.Do("wait " + (zombie.heroesData.AttackTime + 0.2f));
         Assert.Equal(fort - zombie.heroesData.Damage, character.playerdata.FortHp);
+        Func<bool> attackClip = () => new[] { "Attack_M_1", "Attack_L_1", "Attack_R_1" }.Any(zombie.m_Animator.IsPlaying);
+        Until(play, attackClip, zombie.heroesData.AttackTime);
+        play.Do("wait 0.5");
+        Assert.True(attackClip(), "the attack clip plays on");
 
         int money = character.AweredMoney;
         string screen = "";
