@@ -345,8 +345,12 @@ public class UIMainPanel : UIBase
         {
             return;
         }
-            // There is no upper bound check here. The limit is only enforced by hiding btn_Right
-            // in LeftAndRightButton, and a swipe calls this method directly.
+        // The last page is the one LeftAndRightButton hides btn_Right on; a swipe calls this
+        // method directly, so the bound is checked here too.
+        if (WhitchBg >= SaveData.PlayerInfo.MissionSNumList.Count / 10)
+        {
+            return;
+        }
             WhitchBg++;
         LeftAndRightButton();
             SetLeftOrRight(1);
@@ -362,9 +366,10 @@ public class UIMainPanel : UIBase
             return;
         }
         // The last page is MissionSNumList.Count / 10. With 25 entries that is page 2, and the
-        // right button is hidden there.
+        // right button is hidden there and the left one shown.
         if (WhitchBg == SaveData.PlayerInfo.MissionSNumList.Count / 10)    //如果当前关卡数等于数量除10向下取整（要注意一下数量是负数除十再向下去整会变成-1）
         {
+            btn_Left.gameObject.SetActive(true);
             btn_Right.gameObject.SetActive(false);
             return;
         }

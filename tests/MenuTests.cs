@@ -64,7 +64,8 @@ public class MenuTests
     {
         using var play = new Play();
         Save.wave = 3;
-        play.Do("wait 3", "click btn_Right", "wait 1.1");
+        Save.MissionSNumList.AddRange(new int[6]); // ten missions: two pages
+        play.Do("wait 3", "click btn_Right", "wait 1.1", "drag -300 0", "wait 1.1");
         Assert.Contains("text_NowStage: STAGE 2", play.Screen());
         play.Do("click btn_Left", "wait 1.1");
         Assert.Contains("text_NowStage: STAGE 1", play.Screen());
