@@ -195,6 +195,7 @@ public class SkillItem : MonoBehaviour
                 if (SaveManangr.Get.PlayerInfo.money >= money && index < 20)
                 {
                     UpgradeShake.color = new Color(1, 1, 1, 0);
+                    ShakeTween.Kill();
                     ShakeTween = UpgradeShake.DOFade(1f, 1f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InQuint);
                 }
                 else
@@ -279,6 +280,11 @@ public class SkillItem : MonoBehaviour
     {
         int playinder = 0;
 
+        // A skill already in either slot stays where it is, so no slot holds a copy of it.
+        if (SaveManangr.Get.PlayerInfo.SkillPool[0] == id || SaveManangr.Get.PlayerInfo.SkillPool[1] == id)
+        {
+            return;
+        }
         // Fills the first empty slot. When both slots are full, it replaces slot SkillFill and
         // flips SkillFill, so replacements alternate. E.g. [3,5] with SkillFill 0; pick 7 → [7,5],
         // SkillFill 1; pick 8 → [7,8], SkillFill 0.
@@ -312,9 +318,10 @@ public class SkillItem : MonoBehaviour
         MonoSingleton<LogServerManager>.Instance.LogChioceSkill(SkillDataManager.GetSkillInfo(id).Name);
         Image_Equipped.SetActive(true);
         text_BtnNow.text = "EQUIPPED";
-        if (SaveManangr.Get.PlayerInfo.money >= money)
+        if (SaveManangr.Get.PlayerInfo.money >= money && SaveManangr.Get.PlayerInfo.SkillLevelList[id - 1] < 20)
         {
             UpgradeShake.color = new Color(1, 1, 1, 0);
+            ShakeTween.Kill();
             ShakeTween = UpgradeShake.DOFade(1f, 1f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InQuint);
         }
         else
@@ -344,9 +351,10 @@ public class SkillItem : MonoBehaviour
         int fingerIndex = UnityEngine.Random.Range(0, 2);
         transforms[fingerIndex].localScale = new Vector3(0.8f, 0.8f, 0.8f);
         transforms[fingerIndex].gameObject.SetActive(true);
-        transforms[fingerIndex].DOScale(Vector3.one, 1).SetEase(Ease.InQuad).SetLoops(-1, LoopType.Yoyo);
+        Tween fingerTween = transforms[fingerIndex].DOScale(Vector3.one, 1).SetEase(Ease.InQuad).SetLoops(-1, LoopType.Yoyo);
         yield return new WaitForSeconds(5f);
         transforms[fingerIndex].gameObject.SetActive(false);
+        fingerTween.Kill();
     }
 
     /// <summary>

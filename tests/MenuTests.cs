@@ -170,11 +170,11 @@ public class MenuTests
         play.Do("wait 3", "click btn_Shop", "wait 0.3", "click 5/BuyButton", "click 1/BuyButton", "click 2/BuyButton");
         Assert.Equal(0, Save.SkillLevelList[4]);
         Assert.Equal("300", Text("5/Bg/MoneyText"));
-        play.Do("click 5/ChoiceButton");
-        Assert.Equal(5, Save.SkillPool[0]);
+        play.Do("click 5/ChoiceButton", "click 5/ChoiceButton");
+        Assert.Equal(new[] { 5, 0 }, Save.SkillPool);
         Assert.Equal("EQUIPPED", Text("5/NowStatusText"));
         Assert.Equal("Grenade", Get<Image>("SkillImage0").sprite.name);
-        play.Do("click 1/ChoiceButton", "click 2/ChoiceButton");
+        play.Do("click 1/ChoiceButton", "click 2/ChoiceButton", "click 2/ChoiceButton");
         Assert.Equal(new[] { 2, 1 }, Save.SkillPool);
         Assert.Equal("DoubleMoney", Get<Image>("SkillImage0").sprite.name);
         Assert.Equal("CHOICE", Text("5/NowStatusText"));
