@@ -77,7 +77,12 @@ public class AniHelp : MonoBehaviour
     private void OnUpdate()
     {
         transform.position = m_Vector3;
-        GetSpeed(AnimatorType);
+        // The state's speed is applied when CutAniPlay starts it. Die_1 and the types with no
+        // state keep their clip's own speed.
+        if (FsmCom.IsLoadAni(AnimatorType))
+        {
+            FsmCom.M_FsmMananger.m_FsmBase[AnimatorType].Speed = GetSpeed(AnimatorType);
+        }
         switch (AnimatorType)
         {
             case AnimatorType.Get_Hit_R_1:
@@ -97,11 +102,13 @@ public class AniHelp : MonoBehaviour
                 break;
             case AnimatorType.Walk_1:
                 FsmCom.CutAniPlay(AnimatorType);
+                NavMeshAgent.isStopped = false;
                 NavMeshAgent.SetDestination(AiPoint.position);
                 NavMeshAgent.stoppingDistance = 20;
                 break;
             case AnimatorType.Run_1:
                 FsmCom.CutAniPlay(AnimatorType);
+                NavMeshAgent.isStopped = false;
 
                 NavMeshAgent.SetDestination(AiPoint.position);
                 NavMeshAgent.stoppingDistance = 20;
@@ -134,7 +141,7 @@ public class AniHelp : MonoBehaviour
                 break;
         }
 
-        // Only Walk_1 and Run_1 leave the agent running. Every other type halts it.
+        // Walk_1 and Run_1 set the agent running above. Every other type halts it.
         if (AnimatorType != AnimatorType.Walk_1 && AnimatorType != AnimatorType.Run_1)
         {
             NavMeshAgent.isStopped = true;

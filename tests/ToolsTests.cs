@@ -192,6 +192,7 @@ public class ToolsTests
                 : animation.IsPlaying(type.ToString()), type + " not playing");
             Assert.Equal(rig.m_Vector3, zombie.transform.position);
             Host.Run(0.3f);
+            if (type == AnimatorType.Walk_1) Assert.NotEqual(rig.m_Vector3, zombie.transform.position);
         }
         Host.Reset();
     }
