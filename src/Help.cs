@@ -52,7 +52,7 @@ public static class Help
     }
     /// <summary>
     /// Writes the matching ZombiesData ID into every DbEnemyId. Unknown enemies keep their old id
-    /// and are logged. Afterwards gameObject is renamed to the wave number.
+    /// and are logged. Afterwards gameObject, when given, is renamed to the wave number.
     /// </summary>
     public static void WaveSave(List<Class.WaveData> waveDatas = null, GameObject gameObject = null,int wave=0)
     {
@@ -83,7 +83,10 @@ public static class Help
             }
         }
 
-        gameObject.name = wave.ToString();
+        if (gameObject != null)
+        {
+            gameObject.name = wave.ToString();
+        }
     }
 
     public static int GetId(DBEnemy dBEnemy)
@@ -225,12 +228,13 @@ public static class Help
         zombiesId = new List<int>();
         float waveAtk = wave.Wave + wave.Wave*(index*0.05f);
 
+        // On the last wave the bosses' share of the attack is left out of the critters' target.
         if (isEndWave)
         {
-            GetAtk();
+            waveAtk -= GetAtk();
         }
 
-        // The sum is compared with wave.Wave, and at most one critter is added or removed. The
+        // The sum is compared with waveAtk, and at most one critter is added or removed. The
         // total can therefore still differ from the target.
         float zombieAtk = 0;
         for (int i = 0; i < crittersList.Count; i++)
@@ -238,17 +242,16 @@ public static class Help
             zombieAtk += GetZombiesData(crittersList[i]).ATK;
         }
 
-        if (zombieAtk != wave.Wave)
+        if (zombieAtk != waveAtk)
         {
             int addId = 0;
-            // Subtracting the same gap from every entry means the lowest ATK always wins, with
-            // later entries winning ties. With a gap of 12, ATKs 10 and 15 give -2 and 3, so 10 is
-            // picked.
-            float no = Mathf.Abs(zombieAtk - wave.Wave);
+            // The critter whose ATK is closest to the gap is picked, with later entries winning
+            // ties. With a gap of 12, ATKs 10 and 15 are 2 and 3 away, so 10 is picked.
+            float no = Mathf.Abs(zombieAtk - waveAtk);
             float min = 100000;
             for (int i = 0; i < crittersList.Count; i++)
             {
-                float ij = GetZombiesData(crittersList[i]).ATK - no;
+                float ij = Mathf.Abs(GetZombiesData(crittersList[i]).ATK - no);
                 if (ij <= min)
                 {
                     addId = crittersList[i];
@@ -258,7 +261,7 @@ public static class Help
             // addId stays 0 when crittersList is empty, and then nothing changes.
             if (addId != 0)
             {
-                if (zombieAtk > wave.Wave)
+                if (zombieAtk > waveAtk)
                 {
                     crittersList.Remove(addId);
                 }
@@ -523,8 +526,10 @@ public static class Help
     public static Class.LevelData GetWaveDataJsonToObject()
     {
         Class.LevelData levelData = new Class.LevelData();
-        // Resources.Load returns null when the asset is absent, and .text then throws.
-        return Newtonsoft.Json.JsonConvert.DeserializeObject<Class.LevelData>(Resources.Load<TextAsset>("AssetsBundle/zombies").text);
+        // Resources.Load returns null when the asset is absent (a fresh export not yet imported),
+        // and the empty levelData is returned then.
+        TextAsset textAsset = Resources.Load<TextAsset>("AssetsBundle/zombies");
+        return textAsset == null ? levelData : Newtonsoft.Json.JsonConvert.DeserializeObject<Class.LevelData>(textAsset.text);
 
     }
 }

@@ -41,10 +41,14 @@ public class ToolsTests
         {
             Directory.SetCurrentDirectory(copy);
             Host.Reset();
+            Assert.Null(Help.GetWaveDataJsonToObject().listLevelDatas);
             Help.WaveDataLoad();
             var written = JsonConvert.DeserializeObject<Class.LevelData>(File.ReadAllText("Assets/Resources/AssetsBundle/zombies.json"));
             GameDB db = Db();
             Assert.Equal(db.waveDataStage.Select(s => s.ID), written.listLevelDatas.Select(l => l.Level));
+            // Critters have ATK 10 and the boss 50: a wave's critters make up its attack, 5% more each
+            // wave, less 60% of the boss's on the last.
+            Assert.Equal("3 4|4 5 5|4 5 3|5 6 4", string.Join("|", written.listLevelDatas.Select(l => string.Join(" ", l.waveDatas.Select(w => w.zombiesIdList.Count(id => db.ZombiesData.Single(r => r.ID == id).boos_Critters == GameEnum.Boos_Critters.Critters))))));
             foreach (WaveDataStage stage in db.waveDataStage)
             {
                 List<Class.waveData> waves = written.listLevelDatas.Single(l => l.Level == stage.ID).waveDatas;
@@ -78,6 +82,7 @@ public class ToolsTests
         var unknown = new Class.DbEnemyId { dBEnemy = (DBEnemy)99, id = 7 };
         prefab.WaveDic = new List<Class.WaveData> { new Class.WaveData { dBEnemies = new List<Class.DbEnemyGroup> { new Class.DbEnemyGroup { dBEnemies = new List<Class.DbEnemyId> { known, unknown } } } } };
         string log = Log(prefab.Save);
+        Help.WaveSave(prefab.WaveDic);
         Assert.Equal(Db().ZombiesData.Single(z => z.DBEnemy == DBEnemy.Runner).ID, known.id);
         Assert.Equal(7, unknown.id);
         Assert.Contains("该怪物不存在", log);
