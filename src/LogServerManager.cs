@@ -69,6 +69,7 @@ public class LogServerManager : MonoSingleton<LogServerManager>
         // once and is never retried.
         yield return request.SendWebRequest();
         Debug.Log("Status Code: " + request.responseCode);
+        request.Dispose();
         yield return null;
     }
 
@@ -94,7 +95,8 @@ public class LogServerManager : MonoSingleton<LogServerManager>
         request.downloadHandler = new DownloadHandlerBuffer();
         request.SetRequestHeader("Content-Type", "application/json");
         yield return request.SendWebRequest();
-        // The request is never disposed here, and nothing reads the response.
+        // Nothing reads the response; the request is disposed once it is done.
+        request.Dispose();
         yield return null;
     }
     void Init()

@@ -41,12 +41,14 @@ public class UITipsPanel : UIBase
     {
         base.OnPause();
         this.canvasGroup.blocksRaycasts = false;
+        StopAllCoroutines();
     }
 
     public override void OnResume()
     {
         base.OnResume();
         this.canvasGroup.blocksRaycasts = true;
+        StartCoroutine(waitToClosePanel());
     }
 
     public override void OnExit()
@@ -72,8 +74,8 @@ public class UITipsPanel : UIBase
 
     IEnumerator waitToClosePanel()
     {
-        // The tip closes itself after one second by popping the top panel, so it should still be
-        // the top panel by then.
+        // The tip closes itself after one second by popping the top panel. The timer stops while
+        // another panel is above the tip and starts again when the tip is back on top.
         yield return new WaitForSeconds(1f);
         UIManager.Instance.PopPanel();
 

@@ -270,9 +270,8 @@ public class UIWeaponPanel : UIBase
         tween.Kill();
 
         SlideParticle.transform.localPosition = new Vector3(-450f, 45f);
-       // Incremental loop: each 4-second pass adds another 862 units (from -450 to 412) on top of
-       // the last.
-       tween= SlideParticle.transform.DOLocalMoveX(412f, 4f).SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear);
+       // Each 4-second pass runs again from -450 to 412.
+       tween= SlideParticle.transform.DOLocalMoveX(412f, 4f).SetLoops(-1, LoopType.Restart).SetEase(Ease.Linear);
     }
 
     private void ShowTextAndSlider(int whitch,bool LevelUp=false)

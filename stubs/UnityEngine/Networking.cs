@@ -17,7 +17,7 @@ namespace UnityEngine.Networking
     {
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         readonly HttpRequestMessage m_Request;
@@ -57,5 +57,7 @@ namespace UnityEngine.Networking
             });
             return new AsyncOperation { m_Finished = () => task.IsCompleted };
         }
+
+        public void Dispose() { m_Request.Dispose(); }
     }
 }
