@@ -185,8 +185,6 @@ public class CharacterControllerr : MonoBehaviour {
     /// </summary>
     private int[] NeedRateBulletNum = new int[2] { -1, -1 }; //默认-1
 
-    private int SkillLevel;
-
     public int shotAwared;
     public int headCount;
     public int shotDieCout;
