@@ -120,7 +120,7 @@ public class BattleTests
         return part == null ? null : part.GetReHit();
     }
 
-    // ---- Job 3: aim, fire, reload, zoom, switch ----
+    // ---- Aim, fire, reload, zoom, switch ----
 
     [Fact]
     public void Aim_by_drag_hold_to_fire_the_rifle_reload_zoom_and_switch_to_the_pistol()
@@ -261,7 +261,7 @@ public class BattleTests
         Assert.Equal(bullets - 2, Rig.nowbullet);
     }
 
-    // ---- Job 4: throwables, timed skills, heal, air raid, the help offer ----
+    // ---- Throwables, timed skills, heal, air raid, the help offer ----
 
     /// <summary>
     /// Turns level towards the zombie (throws follow the aim) and uses the skill slot.
@@ -397,7 +397,7 @@ public class BattleTests
         Assert.Equal(2 * zombie.heroesData.Money, MediumManager.Instance.DoubleMoney);
     }
 
-    // ---- Job 5: pause ----
+    // ---- Pause ----
 
     [Fact]
     public void Pause_stops_time_and_aim_Back_resumes_and_leaving_goes_to_the_main_menu()
@@ -427,7 +427,7 @@ public class BattleTests
         Assert.False(events.Contains(EventTypeEnum.DieBugWeapon));
     }
 
-    // ---- Job 6: lose, revive, give up ----
+    // ---- Lose, revive, give up ----
 
     /// <summary>
     /// Leaves the zombies to break the fort; past the weapon offer (shown at random) to the revive page.
@@ -492,7 +492,7 @@ public class BattleTests
         Assert.True(MediumManager.Instance.FinalHp <= 0);
     }
 
-    // ---- Job 7: win ----
+    // ---- Win ----
 
     [Fact]
     public void Killing_the_last_zombie_plays_the_final_shot_in_slow_motion_then_Balance()
@@ -516,7 +516,7 @@ public class BattleTests
         Until(play, () => SceneManager.GetActiveScene().name == "Balance", 5);
     }
 
-    // ---- Job 8: scenery and fire bottles ----
+    // ---- Scenery and fire bottles ----
 
     [Fact]
     public void The_scenery_runs_the_helicopter_flies_off_the_train_passes_and_the_big_gun_fires()

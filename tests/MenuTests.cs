@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The menu jobs, each run from the start with the player's commands: boot, main menu, weapon
+/// The menus, each run from the start with the player's commands: boot, main menu, weapon
 /// shop, skill shop, cash shop, settings, tips, loading.
 /// </summary>
 public class MenuTests
