@@ -43,7 +43,7 @@ public class AniBankBoss: AniBank
         M_FsmMananger.AddFsm(Fanu_1, AnimatorType.Fanu_1);
         // Overwrites the random picks from LoadAniBaseData, so it only holds if this runs after
         // m_AniBank.
-        Death_From_Stroke = AnimatorType.Death_From_Stroke_1; ;     //倒地状态
+        Death_From_Stroke = AnimatorType.Death_From_Stroke_1;     //倒地状态
         Baotou = AnimatorType.Baotousiwang_01;                      //爆头的状态
 
     }

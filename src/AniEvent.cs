@@ -61,8 +61,8 @@ public class AniEvent : MonoBehaviour
                 NewMethod(state.clip, "SatrtMelt", (state.clip.length));
             }
             
-            // Only attackers whose AttackType has the value 0 get the hit and sound events.
-            if (state.clip.name.Contains("Attack")&& (int) heroesData.AttackType == 0)
+            // Only Near attackers get the hit and sound events.
+            if (state.clip.name.Contains("Attack")&& heroesData.AttackType == AttackType.Near)
             {
                 NewMethod(state.clip, "PlayerDamge", heroesData.AttackEventTime);
                 NewMethod(state.clip, "PlayerMusic", 0f);

@@ -1,6 +1,6 @@
 /// <summary>
 /// How a zombie attacks: Near hits the fort, Long hits the player. AniEvent gives the attack
-/// clips their damage event only for the value 0, so Near must stay first.
+/// clips their damage event only for Near.
 /// </summary>
 public enum AttackType
 {

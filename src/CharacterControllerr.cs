@@ -231,8 +231,8 @@ public class CharacterControllerr : MonoBehaviour {
         SubWeaponId = SaveManangr.Get.PlayerInfo.subWeapon;
         // Deep copies are taken so that HP changes during the stage do not write back into the
         // shared player and wave data.
-        playerdata = Clone.DeepCopy(PlayerDataManager.GetPlayerInfo()); ;
-        WaveDataStage = Clone.DeepCopy(MyGame.m_waveDatas.Find(f => f.ID == MonoSingleton<MediumManager>.Instance.SelectWave)); ;
+        playerdata = Clone.DeepCopy(PlayerDataManager.GetPlayerInfo());
+        WaveDataStage = Clone.DeepCopy(MyGame.m_waveDatas.Find(f => f.ID == MonoSingleton<MediumManager>.Instance.SelectWave));
 
         //主武器激活
         weaponList[RealMainWeaponId - 1].SetActive(true);

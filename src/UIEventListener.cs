@@ -12,7 +12,7 @@ public class UIEventListener : MonoBehaviour, IPointerClickHandler, IEventSystem
     {
         // Reusing an existing component makes repeated GET calls share one set of subscribers
         // instead of stacking components that each fire.
-        UIEventListener listener = (UIEventListener)gb.GetComponent<UIEventListener>();
+        UIEventListener listener = gb.GetComponent<UIEventListener>();
         if (listener == null)
         {
             listener = gb.AddComponent<UIEventListener>();

@@ -223,7 +223,7 @@ public class UIMainPanel : UIBase
     {
         // Wider than 16:9 uses the real screen width as the page offset, otherwise 1920. This
         // keeps the off-screen page fully out of view on wide screens.
-        if ((float)Screen.width / (float)Screen.height > (16f / 9f))
+        if ((float)Screen.width / Screen.height > (16f / 9f))
         {
             width = Screen.width;
         }
@@ -248,7 +248,7 @@ public class UIMainPanel : UIBase
         var expData = ExpDataManager.GetExpInfo(SaveData.PlayerInfo.Level);
         text_NowLevel.text = SaveData.PlayerInfo.Level.ToString();
         text_Name.text = expData.Name;
-        slider_Exp.value = (float)SaveData.PlayerInfo.Exp / (float)m_expData.Exp;
+        slider_Exp.value = (float)SaveData.PlayerInfo.Exp / m_expData.Exp;
         // RankSprite is 1-based in the data, so a RankSprite of 1 maps to index 0. The value must
         // stay within 1..12.
         image_Avatar.sprite = RankSprite[expData.RankSprite - 1];

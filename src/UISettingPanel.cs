@@ -92,8 +92,7 @@ public class UISettingPanel : UIBase
             transform.localPosition = DontShowPos;
         });
         btn_Back.image.DOFade(0, 0.04f);
-        // Both branches give SenSlider.value, so this always stores the slider value.
-        SaveManangr.Get.PlayerInfo.limit = SaveManangr.Get.PlayerInfo.limit == SenSlider.value ? SenSlider.value : SenSlider.value;
+        SaveManangr.Get.PlayerInfo.limit = SenSlider.value;
         // Outside MainScene the new sensitivity is broadcast for use during play; in MainScene the
         // title is reset instead.
         if (scene.name != "MainScene") {

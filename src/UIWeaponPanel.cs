@@ -606,9 +606,7 @@ public class UIWeaponPanel : UIBase
                 Save.PlayerInfo.subWeapon = equipNum + 1;
                 SubWeaponName.text = gunDatas[equipNum].Name;
                 Image_subWeapon.sprite = gunSprites[equipNum];
-                // Both branches give white, so the sub icon is always made visible after an empty
-                // slot.
-                Image_subWeapon.color=Image_subWeapon.color==Color.clear?Color.white:Color.white;
+                Image_subWeapon.color=Color.white;
                 SetSmallSliderMove(1);
             }
         }
@@ -618,7 +616,7 @@ public class UIWeaponPanel : UIBase
             Image_mainWeapon.sprite = gunSprites[Save.PlayerInfo.mainWeapon-1];
             SubWeaponName.text = gunDatas[Save.PlayerInfo.subWeapon-1].Name;
             Image_subWeapon.sprite = gunSprites[Save.PlayerInfo.subWeapon-1];
-            Image_subWeapon.color = Image_subWeapon.color == Color.clear ? Color.white : Color.white;
+            Image_subWeapon.color = Color.white;
             SetSmallSliderMove(0);
             SetSmallSliderMove(1);
         }

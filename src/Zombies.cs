@@ -544,7 +544,7 @@ public class Zombies : ZombiesBasic
                 m_ZombieState = GameEnum.ZombieState.die;
                 M_hit = GameEnum.ZombieState.One;
                 IsDie = true;
-                EventCenter.Broadcast(EventTypeEnum.ShotAwared, 1, hitTag == "Head" ? true : false, heroesData.Money);
+                EventCenter.Broadcast(EventTypeEnum.ShotAwared, 1, hitTag == "Head", heroesData.Money);
                 ReadWave._readWave.ResetGameState();
                 hitTag = "";
                 break;

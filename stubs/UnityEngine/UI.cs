@@ -56,7 +56,7 @@ namespace UnityEngine
         {
             Vector3 centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
             Vector3 p = (Vector3)screenPoint - centre;
-            localPoint = rect == null ? (Vector2)p : (Vector2)(p - rect.position);
+            localPoint = rect == null ? p : p - rect.position;
             return true;
         }
     }
