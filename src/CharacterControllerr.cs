@@ -451,7 +451,7 @@ public class CharacterControllerr : MonoBehaviour {
     {
         float x = 0;
         float y = 0;
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < ShotGunBulletVectors.Length; i++)
         {
             // A fixed spread is rolled once each time the gun is loaded, so every shotgun blast
             // uses the same pellet pattern until the next GetGunInfo.

@@ -157,7 +157,7 @@ public class DamaHpManager : MonoBehaviour
         value = value < 0.5f ? 0.5f : value;
         value = value > 1 ? 1 : value;
         // Starts at zero scale and grows to the distance scale over one second.
-        HeadShotImage.transform.localScale = new Vector3(0,0,0);
+        HeadShotImage.transform.localScale = Vector3.zero;
         HeadShotImageHp.alpha = 1;
         HeadShotImage.transform.position = MainCamera.WorldToScreenPoint(parentPoint);
 

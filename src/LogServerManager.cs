@@ -51,7 +51,7 @@ public class LogServerManager : MonoSingleton<LogServerManager>
         // Snapshots the fields into locals first, because Init() runs before the send and would
         // zero EventValue and EventIncome. The created value is Unix seconds: ticks since year 1
         // minus the ticks up to 1970-01-01, divided by 10,000,000 ticks per second.
-        NeedSend obj = new NeedSend(name, uid, uid_field, app_name, phone_platform, value, income, version,(DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / 10000000);
+        NeedSend obj = new NeedSend(name, uid, uid_field, app_name, phone_platform, value, income, version,(DateTime.Now.ToUniversalTime().Ticks - DateTime.UnixEpoch.Ticks) / TimeSpan.TicksPerSecond);
         // Resets value and income right after the snapshot, so a later plain event does not carry
         // over a value set by LogMissionPassEvent.
         Init();
@@ -81,7 +81,7 @@ public class LogServerManager : MonoSingleton<LogServerManager>
         levelTime = (int)System.DateTime.Now.Subtract(MediumManager.Instance.LastEnterTime).TotalSeconds;
         // EventValue is passed as the stage result, so it has to be read before Init() clears it
         // on the next line.
-        Stage obj = new Stage(StageLevel, PhoneUid, App_name, PhoneUid_Field, (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / 10000000, Phone_Platform, Version, levelTime, EventValue,new ZiDingYi());
+        Stage obj = new Stage(StageLevel, PhoneUid, App_name, PhoneUid_Field, (DateTime.Now.ToUniversalTime().Ticks - DateTime.UnixEpoch.Ticks) / TimeSpan.TicksPerSecond, Phone_Platform, Version, levelTime, EventValue,new ZiDingYi());
         Init();
         levelTime = 0;
         // The body is always {"stage":{...}} with one record, in the same way as the "event"

@@ -79,7 +79,7 @@ public class SkillItem : MonoBehaviour
         {
             if(transform.name=="11")
             {
-                for (int i = 0; i < 2; i++)
+                for (int i = 0; i < transforms.Length; i++)
                 {
                     transforms[i] = this.transform.Find("ClickPool").GetChild(i);
                 }
@@ -348,7 +348,7 @@ public class SkillItem : MonoBehaviour
     /// </summary>
     IEnumerator FingerDoScale()
     {
-        int fingerIndex = UnityEngine.Random.Range(0, 2);
+        int fingerIndex = UnityEngine.Random.Range(0, transforms.Length);
         transforms[fingerIndex].localScale = new Vector3(0.8f, 0.8f, 0.8f);
         transforms[fingerIndex].gameObject.SetActive(true);
         Tween fingerTween = transforms[fingerIndex].DOScale(Vector3.one, 1).SetEase(Ease.InQuad).SetLoops(-1, LoopType.Yoyo);

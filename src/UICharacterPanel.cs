@@ -323,7 +323,7 @@ public class UICharacterPanel : UIBase
 
 		MediumManager.Instance.LastEnterTime = DateTime.Now;
 
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < text_SkillCd.Length; i++)
 		{
 			text_SkillCd[i] = btn_Skill[i].transform.Find("LostTimeText").GetComponent<Text>();
 			image_Cd[i] = btn_Skill[i].transform.Find("ImageCD").GetComponent<Image>();
@@ -1527,9 +1527,9 @@ public class UICharacterPanel : UIBase
 
 		Text text = teachList[tipsNum].GetChild(0).GetComponent<Text>();
 
-		image.color = new Color(1, 1, 1, 0);
+		image.color = zero;
 
-		text.color = new Color(1, 1, 1, 0);
+		text.color = zero;
 
 		teachList[tipsNum].gameObject.SetActive(true);
 

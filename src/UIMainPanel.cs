@@ -688,7 +688,7 @@ public class UIMainPanel : UIBase
     {
         // The index picks one of the three tip objects. Its text is set by the switch, and the tip
         // fades in, stays for 4 seconds, then fades out.
-        int whichiwant = UnityEngine.Random.Range(0, 3);
+        int whichiwant = UnityEngine.Random.Range(0, transforms.Length);
         Image image_Tips = transforms[whichiwant].GetComponent<Image>();
         Text text_Tips = transforms[whichiwant].Find("TipsText").GetComponent<Text>();
         switch(whichiwant)
