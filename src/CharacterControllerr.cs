@@ -106,7 +106,7 @@ public class CharacterControllerr : MonoBehaviour {
     private int gunLevel;
     private int bulletAdd;
     private float reloadTime;
-    private int sceondHurt;
+    private int secondHurt;
     private int totalBullet;
     private bool isGunFire;
     private float time;
@@ -157,12 +157,12 @@ public class CharacterControllerr : MonoBehaviour {
     private float flyTime;
     private bool isSlow = false;
     private GameObject Hole;
-    private DG.Tweening.Tween ZoomDeepth;
+    private DG.Tweening.Tween ZoomDepth;
     private int layerMask;
     //射线数组
     private Ray[] rays = new Ray[8];
 
-    private int GunS;
+    private int gunSlot;
     private GameObject NewItem;
     //-------------------------------
     private int down = 0;
@@ -187,13 +187,13 @@ public class CharacterControllerr : MonoBehaviour {
 
     public int shotAwared;
     public int headCount;
-    public int shotDieCout;
+    public int shotDieCount;
     public int AweredMoney;
 
     private Vector3[] ShotGunBulletVectors = new Vector3[8];
 
     private Color fireOriginColor = new Color(1f, 0.7098039f, 0.4784314f, 1f);
-    private Color BuleColor = new Color(0f, 0.2196079f, 0.8f);
+    private Color BlueColor = new Color(0f, 0.2196079f, 0.8f);
     private Color YellowTrail = new Color(1f, 0.7843137f, 0f);
     private Color BlueTrail = new Color(0f, 0.2352941f, 1);
     private Vector3 y180 = new Vector3(0,180f,0);
@@ -201,9 +201,9 @@ public class CharacterControllerr : MonoBehaviour {
     private bool Death;
     private ParticleSystem deathFire;
     private bool super;
-    private Tween deathEffectTwen;
+    private Tween deathEffectTween;
     private Tween doFpsRotate;
-    private Tween doNowWeapenRotate;
+    private Tween doNowWeaponRotate;
     private Tween FieldofView;
     private Tween recoverTween;
     private int rectime;
@@ -273,7 +273,7 @@ public class CharacterControllerr : MonoBehaviour {
         EventCenter.AddListener<float>(EventTypeEnum.FortBeHit, FortBeHit);
         EventCenter.AddListener<float>(EventTypeEnum.PlayerBeHit, BeHit);
         EventCenter.AddListener<float>(EventTypeEnum.PlayerAddHp, AddHp);
-        EventCenter.AddListener<int,bool,int>(EventTypeEnum.ShotAwared,SetShotWared);
+        EventCenter.AddListener<int,bool,int>(EventTypeEnum.ShotAwared,SetShotAwared);
         EventCenter.AddListener(EventTypeEnum.BeFarHitImage,BeFarHit);
         EventCenter.AddListener(EventTypeEnum.SendCharactorInfo, SendCharactorInfo);
 
@@ -299,7 +299,7 @@ public class CharacterControllerr : MonoBehaviour {
         EventCenter.RemoveListener<float>(EventTypeEnum.PlayerAddHp, AddHp);
         EventCenter.RemoveListener(EventTypeEnum.BeFarHitImage, BeFarHit);
         EventCenter.RemoveListener(EventTypeEnum.SendCharactorInfo, SendCharactorInfo);
-        EventCenter.RemoveListener<int, bool, int>(EventTypeEnum.ShotAwared, SetShotWared);
+        EventCenter.RemoveListener<int, bool, int>(EventTypeEnum.ShotAwared, SetShotAwared);
         super = false;
     }
 
@@ -316,7 +316,7 @@ public class CharacterControllerr : MonoBehaviour {
         GetGunInfo();
     }
 
-    private void GetGunInfo(int one=2)
+    private void GetGunInfo(int slot=2)
     {
         NowGun = Gun.Instance;
         ani = NowGun.Ani;
@@ -330,23 +330,23 @@ public class CharacterControllerr : MonoBehaviour {
         lightOriginColor = gunLight.color;
         if (IAmFireDouble)
         {
-            if (gunLight.color != BuleColor)
+            if (gunLight.color != BlueColor)
             {
-                gunLight.color = BuleColor;
-                GunFire.startColor = BuleColor;
+                gunLight.color = BlueColor;
+                GunFire.startColor = BlueColor;
             }
         }
         Cartridge = NowGun.Cartridge;
         gunLevel = NowGun.GunLevel;
         bulletAdd = NowGun.BulletAdd;
         reloadTime = NowGun.ReloadTime;
-        sceondHurt = NowGun.SecondHurt;
-        // Magazine size is BulletNum + BulletAdd * GunLevel. With one == 2 (the default) the
+        secondHurt = NowGun.SecondHurt;
+        // Magazine size is BulletNum + BulletAdd * GunLevel. With slot == 2 (the default) the
         // magazine is full; with 0 or 1 the count saved in NeedRateBulletNum for that slot is
         // restored, and -1 in a slot means it was never saved, so the magazine is full then too.
-        nowbullet = one==2? bulletAdd * gunLevel + NowGun.BulletNum: NeedRateBulletNum[one] == -1? bulletAdd * gunLevel + NowGun.BulletNum : NeedRateBulletNum[one];
+        nowbullet = slot==2? bulletAdd * gunLevel + NowGun.BulletNum: NeedRateBulletNum[slot] == -1? bulletAdd * gunLevel + NowGun.BulletNum : NeedRateBulletNum[slot];
         //身体的伤害值 = （每一个子弹的射速+换弹时间） * 子弹的一秒伤害 / 装弹数
-        BodyDamage = ((bulletAdd * gunLevel + NowGun.BulletNum)*ShotSpeed+ reloadTime) * (sceondHurt + gunLevel) /(bulletAdd * gunLevel + NowGun.BulletNum);
+        BodyDamage = ((bulletAdd * gunLevel + NowGun.BulletNum)*ShotSpeed+ reloadTime) * (secondHurt + gunLevel) /(bulletAdd * gunLevel + NowGun.BulletNum);
         totalBullet= bulletAdd * gunLevel + NowGun.BulletNum;
         EventCenter.Broadcast(EventTypeEnum.ShowNowBullet, nowbullet);
         EventCenter.Broadcast(EventTypeEnum.ShowTotalBullet, bulletAdd * gunLevel + NowGun.BulletNum);
@@ -600,7 +600,7 @@ public class CharacterControllerr : MonoBehaviour {
         {
             ray = new Ray(FirePoint.transform.position, FirePoint.transform.forward);
 
-            Infinity();
+            ShootRay();
         }
         else if (rayNum == 2)
         {
@@ -613,7 +613,7 @@ public class CharacterControllerr : MonoBehaviour {
             mousepos.x += x.Evaluate(time) * xcode;
             mousepos.y = y.Evaluate(time) * ycode;
             ray = new Ray(FirePoint.transform.position, FirePoint.transform.forward + mousepos);
-            Infinity();
+            ShootRay();
         }
         else if (rayNum == 8)
         {
@@ -621,12 +621,12 @@ public class CharacterControllerr : MonoBehaviour {
             {
                 rays[i] = new Ray(FirePoint.transform.position, FirePoint.transform.forward + ShotGunBulletVectors[i]);
                 ray = rays[i];
-                Infinity();
+                ShootRay();
             }
         }
     }
 
-    void Infinity()
+    void ShootRay()
     {
         if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask))
         {
@@ -699,7 +699,7 @@ public class CharacterControllerr : MonoBehaviour {
                     break;
                 default:
                     HoleName = EarthBulletHole.name;
-                    NowTag = "Deauflt";
+                    NowTag = "Default";
                     isZombie = false;
                     break;
             }
@@ -723,7 +723,7 @@ public class CharacterControllerr : MonoBehaviour {
         }
         // Only when exactly one enemy is left can a lethal hit start the slow-motion final shot.
         // The check needs a positive HP so that a corpse does not set it off.
-        if (TotalZombieCount - shotDieCout == 1 )
+        if (TotalZombieCount - shotDieCount == 1 )
         {
             if (damage >= transform.GetComponent<ColliderTriggle>().GetReHit().GetHp()&&transform.GetComponent<ColliderTriggle>().GetReHit().GetHp() > 0)
             {
@@ -786,9 +786,9 @@ public class CharacterControllerr : MonoBehaviour {
         TrailRenderer trail = bullet.transform.GetComponent<TrailRenderer>();
         if (IAmFireDouble)
         {
-            if (trail.startColor != BuleColor)
+            if (trail.startColor != BlueColor)
             {
-                trail.startColor = BuleColor;
+                trail.startColor = BlueColor;
             }
         }
         else
@@ -897,7 +897,7 @@ public class CharacterControllerr : MonoBehaviour {
                 Hole = ObjectPool.Instance.CreateObject(name, IronBulletHole.gameObject, time);
                 AudioMananger.GetAudioMananger().SoundPlay(DBMusic.hit_metal, 1, hit.transform, 1);
                 break;
-            case "Deauflt":
+            case "Default":
                 Hole = ObjectPool.Instance.CreateObject(name, EarthBulletHole.gameObject, time);
                 break;
             default:
@@ -1017,7 +1017,7 @@ public class CharacterControllerr : MonoBehaviour {
         IsFire = false;
         if (FpsCamera.fieldOfView != 50)
         {
-            SetZoomDeepth(50,0.3f);
+            SetZoomDepth(50,0.3f);
         }
 
         if (weaponType == WeaponType.Shotgun)
@@ -1066,7 +1066,7 @@ public class CharacterControllerr : MonoBehaviour {
         StartCoroutine(SetIdle());
     }
 
-    void DeadthComplete()
+    void InterruptReload()
     {
         Debug.LogError(" --------------------- status:" + status);
         // A reload interrupted by a swap or a grenade stops before it refills, so the ammo stays
@@ -1080,7 +1080,7 @@ public class CharacterControllerr : MonoBehaviour {
 
     IEnumerator SetIdle()
     {
-        SetZoomDeepth(50,0.3f);
+        SetZoomDepth(50,0.3f);
         // The idle state is set only once the animator has actually reached Idle, which keeps fire
         // and zoom input blocked during transitions.
         yield return new WaitUntil(() => { return GetAniName(1); });
@@ -1138,20 +1138,20 @@ public class CharacterControllerr : MonoBehaviour {
 
     IEnumerator SetZoom()
     {
-        SetZoomDeepth(40,0.3f);
+        SetZoomDepth(40,0.3f);
         yield return new WaitUntil(()=> { return GetAniName(0); });
         status = Status.zoom;
     }
 
     //p::是尝试封装
-    void SetZoomDeepth(float targetNum,float time)
+    void SetZoomDepth(float targetNum,float time)
     {
         // Any running FOV tween is killed first so that two tweens do not fight over fieldOfView.
-        if(ZoomDeepth != null && ZoomDeepth.IsPlaying())
+        if(ZoomDepth != null && ZoomDepth.IsPlaying())
         {
-            ZoomDeepth.Kill();
+            ZoomDepth.Kill();
         }
-        ZoomDeepth = DOTween.To(()=> FpsCamera.fieldOfView,x=> FpsCamera.fieldOfView = x,targetNum,time).SetEase(Ease.Linear);
+        ZoomDepth = DOTween.To(()=> FpsCamera.fieldOfView,x=> FpsCamera.fieldOfView = x,targetNum,time).SetEase(Ease.Linear);
     }
 
     //备用武器管理--用换枪来控制
@@ -1172,7 +1172,7 @@ public class CharacterControllerr : MonoBehaviour {
             //状态为换弹打断
             if (status == Status.reload)
             {
-                DeadthComplete();
+                InterruptReload();
             }
             ani.SetBool("Exchange", true);
             ani.SetBool("Reload", false);
@@ -1182,7 +1182,7 @@ public class CharacterControllerr : MonoBehaviour {
             IsZoom = false;
             StopCoroutine("waitToChangeStatus_Exchange");
             StartCoroutine("waitToChangeStatus_Exchange");
-            SetZoomDeepth(50, 0.2f);
+            SetZoomDepth(50, 0.2f);
         }
     }
 
@@ -1198,28 +1198,28 @@ public class CharacterControllerr : MonoBehaviour {
         //位于主武器--切换调副武器
         if (RealMainWeaponId == MainWeaponId)
         {
-            // Stores the outgoing weapon's ammo in its slot, and GunS tells GetGunInfo which slot
+            // Stores the outgoing weapon's ammo in its slot, and gunSlot tells GetGunInfo which slot
             // to restore for the incoming weapon.
             NeedRateBulletNum[0] = nowbullet;
             MainWeaponId = SubWeaponId;
-            GunS = 1;
+            gunSlot = 1;
         }
         else
         {
             NeedRateBulletNum[1] = nowbullet;
             MainWeaponId = RealMainWeaponId;
-            GunS = 0;
+            gunSlot = 0;
         }
         weaponList[mainWeaponId - 1].gameObject.SetActive(false);
         weaponList[MainWeaponId - 1].gameObject.SetActive(true);
         // The blue muzzle colour is cleared before the reload. GetGunInfo captures
         // lightOriginColor from the new gun and reapplies the blue if the skill is still active.
-        if (gunLight.color == BuleColor)
+        if (gunLight.color == BlueColor)
         {
             gunLight.color = lightOriginColor;
             GunFire.startColor = fireOriginColor;
         }
-        GetGunInfo(GunS);
+        GetGunInfo(gunSlot);
         status = Status.takein;
         StartCoroutine(SetIdle());
     }
@@ -1232,7 +1232,7 @@ public class CharacterControllerr : MonoBehaviour {
             //状态为换弹打断
             if (status == Status.reload)
             {
-                DeadthComplete();
+                InterruptReload();
             }
             ani.SetBool("Grenade", true);
             ani.SetBool("Reload", false);
@@ -1403,10 +1403,10 @@ public class CharacterControllerr : MonoBehaviour {
     {
         IAmFireDouble = true;//开启特效
         bulletTrail.startColor = BlueTrail;
-        if (gunLight.color != BuleColor)
+        if (gunLight.color != BlueColor)
         {
-            gunLight.color = BuleColor;
-            GunFire.startColor = BuleColor;
+            gunLight.color = BlueColor;
+            GunFire.startColor = BlueColor;
         }
         AudioMananger.GetAudioMananger().SoundPlay(DBMusic.Double, 1, null, 1);
         StartCoroutine(waitSkillRecover(GetSkillInfo(id).SkillType, GetSkillInfo(id), GetSkillLevel(id)));
@@ -1439,7 +1439,7 @@ public class CharacterControllerr : MonoBehaviour {
         int a = 0;
         // A 1 second dummy tween is used only as a delay, so that damage lands during the
         // explosion sequence.
-        DOTween.To(()=>a,__=>a=__,1,1).OnComplete(()=> {
+        DOTween.To(()=>a,x=>a=x,1,1).OnComplete(()=> {
             // The hurt value grows from Hurt toward FinalHurt with the skill's saved level. When
             // IsUse is set, full level 20 is used, which gives FinalHurt.
             EventCenter.Broadcast(EventTypeEnum.ZomAllDamage, (skillData.Hurt + ((skillData.FinalHurt - skillData.Hurt) / 20f) *(isUse?20:SaveManangr.Get.PlayerInfo.SkillLevelList[skillData.ID - 1])) ,IAmMoneyDouble);
@@ -1519,7 +1519,7 @@ public class CharacterControllerr : MonoBehaviour {
             deathEffect.enabled = true;
             EventCenter.Broadcast(EventTypeEnum.SendCharactorInfo);
 
-            deathEffectTwen = DOTween.To(
+            deathEffectTween = DOTween.To(
                 ()=> deathEffect.Amount,
                 x=> deathEffect.Amount = x,1, 0.4f
                 ).SetAutoKill(true).SetDelay(1).SetEase(Ease.InQuad);
@@ -1572,14 +1572,14 @@ public class CharacterControllerr : MonoBehaviour {
         return playerdata.FortHp / MaxFortHp;
     }
 
-    public void SetShotWared(int count,bool isHead,int money)
+    public void SetShotAwared(int count,bool isHead,int money)
     {
         shotAwared += count;
         if (isHead)
         {
             headCount++;
         }
-        shotDieCout++;
+        shotDieCount++;
         // Money earned while double money is active is counted twice here, and the extra is also
         // tracked separately in DoubleMoney.
         AweredMoney += money* (IAmMoneyDouble ? 2 : 1);
@@ -1594,7 +1594,7 @@ public class CharacterControllerr : MonoBehaviour {
         MonoSingleton<MediumManager>.Instance.FinalHp = GetHpRatio();
         MonoSingleton<MediumManager>.Instance.shotAwared = shotAwared;
         MonoSingleton<MediumManager>.Instance.headCount = headCount;
-        MonoSingleton<MediumManager>.Instance.shotDieCount = shotDieCout;
+        MonoSingleton<MediumManager>.Instance.shotDieCount = shotDieCount;
         MonoSingleton<MediumManager>.Instance.ZombieMoney = AweredMoney;
     }
 
@@ -1685,13 +1685,13 @@ public class CharacterControllerr : MonoBehaviour {
     {
         FieldofView.Kill();
         doFpsRotate.Kill();
-        doNowWeapenRotate.Kill();
+        doNowWeaponRotate.Kill();
         if(IsZoom)
             FieldofView = DOTween.To(() => FpsCamera.fieldOfView, x => FpsCamera.fieldOfView = x, 40, 0.1f);
         else
             FieldofView = DOTween.To(() => FpsCamera.fieldOfView, x => FpsCamera.fieldOfView = x, 50, 0.1f);
         doFpsRotate = FpsCamera.transform.DOLocalRotate(new Vector3(FpsCamera.transform.localEulerAngles.x, FpsCamera.transform.localEulerAngles.y,0), ShakeTime);
-        doNowWeapenRotate = NowWeapon.transform.DOLocalRotate(new Vector3(NowWeapon.transform.localEulerAngles.x, NowWeapon.transform.localEulerAngles.y,0), ShakeTime);
+        doNowWeaponRotate = NowWeapon.transform.DOLocalRotate(new Vector3(NowWeapon.transform.localEulerAngles.x, NowWeapon.transform.localEulerAngles.y,0), ShakeTime);
     }
 
     void CameraStopShake()
@@ -1700,7 +1700,7 @@ public class CharacterControllerr : MonoBehaviour {
         StopCoroutine("waitToRecoverTweenMove");
         StartCoroutine("waitToRecoverTweenMove");
         doFpsRotate.Kill();
-        doNowWeapenRotate.Kill();
+        doNowWeaponRotate.Kill();
         FieldofView.Kill();
         if(status!=Status.reload && IsZoom)
         {
@@ -1708,7 +1708,7 @@ public class CharacterControllerr : MonoBehaviour {
         }
         else
         {
-            SetZoomDeepth(50,0.3f);
+            SetZoomDepth(50,0.3f);
         }
         b = targetB;
         c = targetC;
@@ -1875,8 +1875,8 @@ public class CharacterControllerr : MonoBehaviour {
         Death = false;
         // deathFire only exists after a death, so Revive assumes the fort has already died once.
         deathFire.Stop();
-        deathEffectTwen.Kill();
-        deathEffectTwen = null;
+        deathEffectTween.Kill();
+        deathEffectTween = null;
         DOTween.To(() => deathEffect.Amount,
                 x => deathEffect.Amount = x, 0, 0.4f).SetEase(Ease.InQuad);
     }

@@ -8,10 +8,10 @@ public class TrainController : MonoBehaviour
 {
     public GameObject LastPos;//火车岩松攻击的终点
     Vector3 InitPos;//初始点
-    AudioSource ass;   
+    AudioSource audioSource;   
         void Start()
     {
-        ass = transform.GetComponent<AudioSource>();
+        audioSource = transform.GetComponent<AudioSource>();
         InitPos = transform.localPosition;
         StartCoroutine(Move());
     }
@@ -19,7 +19,7 @@ public class TrainController : MonoBehaviour
     {
         ///火车攻击的移动动画
         transform.localPosition = InitPos;
-        ass.Play();
+        audioSource.Play();
         transform.DOLocalMove(LastPos.transform.localPosition, 12).SetEase(Ease.Linear);
         // One pass every 50 s: 12 s of travel, then 38 s waiting at LastPos before jumping back to
         // InitPos.

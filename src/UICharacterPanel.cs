@@ -519,13 +519,13 @@ public class UICharacterPanel : UIBase
 	{
 		yield return new WaitForSeconds(0.3f);
 
-		yield return new WaitUntil(() => character.shotDieCout != DeadZombieCount);
+		yield return new WaitUntil(() => character.shotDieCount != DeadZombieCount);
 
-		DeadZombieCount = character.shotDieCout;
+		DeadZombieCount = character.shotDieCount;
 
 		// Example: 15 kills out of 60 zombies sets the bar to 0.25. TotalZombieCount stays 0 when
 		// there is no wave reader, and the bar then stays at 0.
-		MissionSliderSlow.value = TotalZombieCount > 0 ? (float)character.shotDieCout / TotalZombieCount : 0;
+		MissionSliderSlow.value = TotalZombieCount > 0 ? (float)character.shotDieCount / TotalZombieCount : 0;
 
 		DOTween.To(() =>
 		{

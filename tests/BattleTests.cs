@@ -174,7 +174,7 @@ public class BattleTests
         Assert.Equal(18.8f, ShootAt(play, first, "legL"), 3);
         ZombiesBasic second = Alive().First(z => z != first);
         Assert.Equal(second.heroesData.Hp, ShootAt(play, second, "Head"));
-        Assert.Equal((1, 1), (Rig.shotDieCout, Rig.headCount));
+        Assert.Equal((1, 1), (Rig.shotDieCount, Rig.headCount));
     }
 
     [Fact]
@@ -345,7 +345,7 @@ public class BattleTests
         Assert.Equal(3, Alive().Count);
         play.Do("wait 1");
         Assert.Empty(Alive());
-        Assert.Equal(3, Rig.shotDieCout);
+        Assert.Equal(3, Rig.shotDieCount);
         // Hurt 200 to 500 over 20 levels: 350 at level 10.
         Assert.Equal(350, hurt);
     }
@@ -392,7 +392,7 @@ public class BattleTests
         Assert.Equal(47f, ShootAt(play, zombie, "middle"), 3);
         ShootAt(play, zombie, "middle");
         Assert.Equal(0, zombie.m_Hp);
-        Until(play, () => Rig.shotDieCout == 1, 3);
+        Until(play, () => Rig.shotDieCount == 1, 3);
         Assert.Equal(2 * zombie.heroesData.Money, Rig.AweredMoney);
         Assert.Equal(2 * zombie.heroesData.Money, MediumManager.Instance.DoubleMoney);
     }
@@ -498,7 +498,7 @@ public class BattleTests
     public void Killing_the_last_zombie_plays_the_final_shot_in_slow_motion_then_Balance()
     {
         using Play play = Battle();
-        for (int shots = 0; Rig.shotDieCout < 5; shots++)
+        for (int shots = 0; Rig.shotDieCount < 5; shots++)
         {
             Assert.True(shots < 20);
             ShootAt(play, NearerThan(play), "Head");
