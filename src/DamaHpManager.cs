@@ -68,7 +68,7 @@ public class DamaHpManager : MonoBehaviour
     /// <summary>
     /// 服用文本组件
     /// </summary>
-    public void GetTextComponent(float damage, bool isdie, Vector3 parent)
+    public void GetTextComponent(float damage, bool isdie, Vector3 point)
     {
         ShowDamage showDamage = null;
         // The pool only grows: one text is instantiated when none is free, and none is ever
@@ -77,8 +77,8 @@ public class DamaHpManager : MonoBehaviour
         showDamage = showDamages[0];
         showDamages.Remove(showDamage);
         showDamage.gameObject.SetActive(true);
-        // DamageText returns the item itself through AddShowComponet after three seconds.
-        showDamage.DamageText(damage, isdie, parent, MainCamera);
+        // DamageText returns the item itself through AddShowComponent after three seconds.
+        showDamage.DamageText(damage, isdie, point, MainCamera);
         useShow.Add(showDamage);
     }
     /// <summary>
@@ -93,7 +93,7 @@ public class DamaHpManager : MonoBehaviour
     /// <summary>
     /// 添加回物体池
     /// </summary>
-    public void AddShowComponet(ShowDamage showDamage)
+    public void AddShowComponent(ShowDamage showDamage)
     {
         // Remove from the used list before re-adding, so that an item never sits in both lists.
         useShow.Remove(showDamage);

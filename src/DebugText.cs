@@ -34,11 +34,11 @@ public class DebugText : MonoBehaviour
     /// <summary>
     /// 调试方法，用于调试播放一
     /// </summary>
-    /// <param name="inedx"></param>
-    public void dEBUG(int inedx)
+    /// <param name="index"></param>
+    public void dEBUG(int index)
     {
         // Case 2 returns before the final log; every other value reaches it.
-        switch (inedx)
+        switch (index)
         {
             case 1:
                 Debug.Log("111111");

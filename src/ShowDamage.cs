@@ -14,16 +14,16 @@ public class ShowDamage : MonoBehaviour
 
     public Transform parnet;
 
-    public void DamageText(float damage, bool isdie, Vector3 transform, Camera camera)
+    public void DamageText(float damage, bool isdie, Vector3 point, Camera camera)
     {
         // For three seconds the text follows the world point each frame, then it returns itself to
         // the shared pool.
-        this.transform.position = camera.WorldToScreenPoint(transform);
-        float Time = 0f;
-        DOTween.To(() => Time, (f) => Time = f, 3, 3).SetAutoKill(true).OnComplete(() => {
-            DamaHpManager._instance.AddShowComponet(this);
+        this.transform.position = camera.WorldToScreenPoint(point);
+        float time = 0f;
+        DOTween.To(() => time, (f) => time = f, 3, 3).SetAutoKill(true).OnComplete(() => {
+            DamaHpManager._instance.AddShowComponent(this);
         }).OnUpdate(() => {
-            this.transform.position = camera.WorldToScreenPoint(transform);
+            this.transform.position = camera.WorldToScreenPoint(point);
         });
         // The int Range excludes its max, so count is 1 or 2. With <=, two or three texts move, so
         // texts needs at least three entries.

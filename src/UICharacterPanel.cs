@@ -370,7 +370,7 @@ public class UICharacterPanel : UIBase
 
 		EventCenter.AddListener(EventTypeEnum.AddReviveCoins, PurchaseCoinsCallBack);
 
-        EventCenter.AddListener(EventTypeEnum.HPSkill, NewMethod);
+        EventCenter.AddListener(EventTypeEnum.HPSkill, HpSkillCallBack);
 
         EventCenter.AddListener(EventTypeEnum.OpenHpSKill,OpenHpSkill);
 
@@ -380,18 +380,18 @@ public class UICharacterPanel : UIBase
 
 		InitTaskMove();
 
-		var vbbgg = UnityEngine.Random.value;
+		var alarmRoll = UnityEngine.Random.value;
 
 		AudioMananger.GetAudioMananger().BGMPlay("BGM" + UnityEngine.Random.Range(1, 3));
 
-		vbbgg = UnityEngine.Random.value;
+		alarmRoll = UnityEngine.Random.value;
 
 		if (MediumManager.Instance.SelectWave == 1)
 		{
 			AudioMananger.GetAudioMananger().SoundPlay(DBMusic.Alarm);
 		}
 		else
-			if (vbbgg > 0.5f)
+			if (alarmRoll > 0.5f)
 			{
 				if (UnityEngine.Random.value > 0.5)
 				{
@@ -467,7 +467,7 @@ public class UICharacterPanel : UIBase
 
 		EventCenter.RemoveListener(EventTypeEnum.AddReviveCoins, PurchaseCoinsCallBack);
 
-        EventCenter.RemoveListener(EventTypeEnum.HPSkill, NewMethod);
+        EventCenter.RemoveListener(EventTypeEnum.HPSkill, HpSkillCallBack);
 
         EventCenter.RemoveListener(EventTypeEnum.OpenHpSKill, OpenHpSkill);
 
@@ -724,45 +724,45 @@ public class UICharacterPanel : UIBase
 	/// Turns finger movement into a camera rotation. Each axis of the delta is clamped to ±60 UI
 	/// units, and pitch and yaw are limited by the character's current angles.
 	/// </summary>
-	void SetRotation(Vector3 star, Vector3 last)
+	void SetRotation(Vector3 start, Vector3 last)
 	{
 		// Moving the origin 20% toward the finger each frame keeps turning while the finger is
 		// held still away from the origin, and slows down as the origin catches up.
-		vector = Vector3.Lerp(star, last, 0.2f);
+		vector = Vector3.Lerp(start, last, 0.2f);
 
 		Image_Start.transform.localPosition = vector;
 
 		StartPos = vector;
 
-		reduceX = star.x - last.x;
+		reduceX = start.x - last.x;
 
-		reduceY = star.y - last.y;
+		reduceY = start.y - last.y;
 
-		if (star.y - last.y < -60)
+		if (start.y - last.y < -60)
 		{
 			reduceY = -60;
 		}
-		else if (star.y - last.y > 60)
+		else if (start.y - last.y > 60)
 		{
 			reduceY = 60;
 		}
 
-		if (star.x - last.x < -60)
+		if (start.x - last.x < -60)
 		{
 			reduceX = -60;
 		}
-		else if (star.x - last.x > 60)
+		else if (start.x - last.x > 60)
 		{
 			reduceX = 60;
 		}
 
-		if (star.y > last.y)
+		if (start.y > last.y)
 		{
 			// Example: with limit 10 and a 60-unit upward drag (reduceY = -60), Xrotate = -60 /
 			// 160 * 10 = -3.75 degrees for the frame.
 			Xrotate = reduceY / 160 * limit;
 		}
-		else if (star.y < last.y)
+		else if (start.y < last.y)
 		{
 			Xrotate = reduceY / 160 * limit;
 		}
@@ -771,14 +771,14 @@ public class UICharacterPanel : UIBase
 			Xrotate = 0;
 		}
 
-		if (star.x > last.x)
+		if (start.x > last.x)
 		{
 			// Yaw is negated so that dragging right turns right. Example: reduceX = -60 and limit
 			// 10 gives Yrotate = 3.75 / 120 * 60 = 3.75 degrees... more exactly -60 / 120 * -10 =
 			// 5 degrees.
 			Yrotate = reduceX / 120 * -limit;
 		}
-		else if (star.x < last.x)
+		else if (start.x < last.x)
 		{
 			Yrotate = reduceX / 120 * -limit;
 		}
@@ -1277,15 +1277,15 @@ public class UICharacterPanel : UIBase
         SuperHelpImage.gameObject.SetActive(false);
         skillindex = UnityEngine.Random.Range(0, Skillsprites.Length);
         SkilIcon.sprite = Skillsprites[skillindex];
-        float WaitiTime = 20;
-        DOTween.To(() => WaitiTime, (f) => { WaitiTime = f; }, 0, WaitiTime).OnComplete(() =>
+        float waitTime = 20;
+        DOTween.To(() => waitTime, (f) => { waitTime = f; }, 0, waitTime).OnComplete(() =>
         {
             Text_HpTime.text = "00:00";
             Image_HpSkill.transform.DOLocalMoveX(-(transform.parent.GetComponent<RectTransform>().sizeDelta.x / 2 + Image_HpSkill.GetComponent<RectTransform>().sizeDelta.x / 2), 0.3f);
         }).OnUpdate(() =>
         {
             // Values that round below 10 get a leading zero, so 9.4 shows "00:09" and 9.5 "00:10".
-            Text_HpTime.text = "00:" + (WaitiTime >= 9.5f ? WaitiTime.ToString("f0") : "0" + WaitiTime.ToString("f0"));
+            Text_HpTime.text = "00:" + (waitTime >= 9.5f ? waitTime.ToString("f0") : "0" + waitTime.ToString("f0"));
         });
         Text_HpTime.text = "";
         Image_HpSkill.transform.DOLocalMoveX(-(transform.parent.GetComponent<RectTransform>().sizeDelta.x / 2 -77), 0.3f);
@@ -1296,7 +1296,7 @@ public class UICharacterPanel : UIBase
         });
     }
 
-    private void NewMethod()
+    private void HpSkillCallBack()
     {
         Image_HpSkill.GetComponent<Button>().enabled = false;
         // Index 0 maps to skill 7 as a heal; any other index maps to skill 8 as an air raid.
