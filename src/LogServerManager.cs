@@ -218,7 +218,7 @@ public class LogServerManager : MonoSingleton<LogServerManager>
     }
 
     //选择技能
-    public void LogChioceSkill(string skill)
+    public void LogChoiceSkill(string skill)
     {
         EventName ="技能名:"+ skill;
         SendUrlMessage();

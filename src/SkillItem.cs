@@ -95,10 +95,10 @@ public class SkillItem : MonoBehaviour
     void Init()
     {
         // Level -1 or below means locked. 0..20 are owned levels, and 20 is the cap.
-        int index = SaveManangr.Get.PlayerInfo.SkillLevelList[id - 1];
+        int level = SaveManangr.Get.PlayerInfo.SkillLevelList[id - 1];
         
         text_Name.text = MySkill.Name;
-        if (index < 0)
+        if (level < 0)
         {
             LockImage.gameObject.SetActive(true);
             text_CDTitle.text = "";
@@ -134,13 +134,13 @@ public class SkillItem : MonoBehaviour
             text_LevelTitle.text = "Lv.";
             // Linear from CD at level 0 to FinalCD at level 20. E.g. CD 10, FinalCD 6, level 5 →
             // 10 - 4/20*5 = 9.0.
-            text_CD.text = (MySkill.CD - (MySkill.CD - MySkill.FinalCD) / 20f * index).ToString("f1");
+            text_CD.text = (MySkill.CD - (MySkill.CD - MySkill.FinalCD) / 20f * level).ToString("f1");
             // Which stat is shown depends on which of Length/Hurt is non-zero. If both are zero,
             // neither title nor value is set here.
             if (MySkill.Length != 0 && MySkill.Hurt == 0)
             {
                 text_PropTitle.text = "LENGTH:";
-                text_Prop1.text = (MySkill.Length + (MySkill.FinalLength - MySkill.Length) / 20f * index).ToString("f1");
+                text_Prop1.text = (MySkill.Length + (MySkill.FinalLength - MySkill.Length) / 20f * level).ToString("f1");
             }
             else if (MySkill.Length == 0 && MySkill.Hurt != 0)
             {
@@ -149,11 +149,11 @@ public class SkillItem : MonoBehaviour
                 {
                     // Blood shows Hurt as a percentage. E.g. Hurt 0.1, FinalHurt 0.3, level 10 →
                     // 0.2*100 = 20%.
-                    text_Prop1.text = ((MySkill.Hurt + (MySkill.FinalHurt - MySkill.Hurt) / 20f * index) * 100).ToString() + "%";
+                    text_Prop1.text = ((MySkill.Hurt + (MySkill.FinalHurt - MySkill.Hurt) / 20f * level) * 100).ToString() + "%";
                 }
                 else
                 {
-                    text_Prop1.text = (MySkill.Hurt + (MySkill.FinalHurt - MySkill.Hurt) / 20f * index).ToString("f1");
+                    text_Prop1.text = (MySkill.Hurt + (MySkill.FinalHurt - MySkill.Hurt) / 20f * level).ToString("f1");
                 }
             }
             else if (MySkill.Length != 0 && MySkill.Hurt != 0)
@@ -162,21 +162,21 @@ public class SkillItem : MonoBehaviour
                 if (MySkill.SkillType == SkillType.FireBomb)
                 {
                     text_PropTitle.text = "LENGTH:";
-                    text_Prop1.text = (MySkill.Length + (MySkill.FinalLength - MySkill.Length) / 20f * index).ToString("f1");
+                    text_Prop1.text = (MySkill.Length + (MySkill.FinalLength - MySkill.Length) / 20f * level).ToString("f1");
                 }
                 else
                 {
                     text_PropTitle.text = "HURT:";
-                    text_Prop1.text = (MySkill.Hurt + (MySkill.FinalHurt - MySkill.Hurt) / 20f * index).ToString("f1");
+                    text_Prop1.text = (MySkill.Hurt + (MySkill.FinalHurt - MySkill.Hurt) / 20f * level).ToString("f1");
                 }
 
             }
-            text_Level.text = index.ToString();
-            if (index < 20)
+            text_Level.text = level.ToString();
+            if (level < 20)
             {
                 // SkillNeed[level] is the cost of the next level, so it needs at least 20 entries
                 // (0..19).
-                money = MonoSingleton<MediumManager>.Instance.SkillNeed[index];
+                money = MonoSingleton<MediumManager>.Instance.SkillNeed[level];
                 text_Money.text = money.ToString();
             }
             else
@@ -192,7 +192,7 @@ public class SkillItem : MonoBehaviour
                 EventCenter.Broadcast(EventTypeEnum.ShowSkillImage, ItemImage.sprite, index2, false);
                 // The upgrade glow pulses only on an equipped card the player can afford that is
                 // below max. It fades alpha 0→1→0 forever.
-                if (SaveManangr.Get.PlayerInfo.money >= money && index < 20)
+                if (SaveManangr.Get.PlayerInfo.money >= money && level < 20)
                 {
                     UpgradeShake.color = new Color(1, 1, 1, 0);
                     ShakeTween.Kill();
@@ -278,7 +278,7 @@ public class SkillItem : MonoBehaviour
     /// </summary>
     void Choice()
     {
-        int playinder = 0;
+        int poolIndex = 0;
 
         // A skill already in either slot stays where it is, so no slot holds a copy of it.
         if (SaveManangr.Get.PlayerInfo.SkillPool[0] == id || SaveManangr.Get.PlayerInfo.SkillPool[1] == id)
@@ -291,12 +291,12 @@ public class SkillItem : MonoBehaviour
         if (SaveManangr.Get.PlayerInfo.SkillPool[0] == 0)
         {
             SaveManangr.Get.PlayerInfo.SkillPool[0] = id;
-            playinder = 0;
+            poolIndex = 0;
         }
         else if (SaveManangr.Get.PlayerInfo.SkillPool[1] == 0)
         {
             SaveManangr.Get.PlayerInfo.SkillPool[1] = id;
-            playinder = 1;
+            poolIndex = 1;
         }
         else if (SaveManangr.Get.PlayerInfo.SkillPool[0] != 0 && SaveManangr.Get.PlayerInfo.SkillPool[1] != 0)
         {
@@ -309,13 +309,13 @@ public class SkillItem : MonoBehaviour
             // displaced card must have run Start, or SkillDic has no entry.
             SelectClose(SaveManangr.Get.PlayerInfo.SkillPool[MonoSingleton<MediumManager>.Instance.SkillFill]);
             SaveManangr.Get.PlayerInfo.SkillPool[MonoSingleton<MediumManager>.Instance.SkillFill] = id;
-            playinder = MonoSingleton<MediumManager>.Instance.SkillFill;
+            poolIndex = MonoSingleton<MediumManager>.Instance.SkillFill;
             MonoSingleton<MediumManager>.Instance.SkillFill = MonoSingleton<MediumManager>.Instance.SkillFill == 0 ? 1 : 0;
 
         }
         Debug.LogError(SkillDataManager.GetSkillInfo(id).Name);
         MonoSingleton<MediumManager>.Instance.LogChoiceSkill(SkillDataManager.GetSkillInfo(id).Name);
-        MonoSingleton<LogServerManager>.Instance.LogChioceSkill(SkillDataManager.GetSkillInfo(id).Name);
+        MonoSingleton<LogServerManager>.Instance.LogChoiceSkill(SkillDataManager.GetSkillInfo(id).Name);
         Image_Equipped.SetActive(true);
         text_BtnNow.text = "EQUIPPED";
         if (SaveManangr.Get.PlayerInfo.money >= money && SaveManangr.Get.PlayerInfo.SkillLevelList[id - 1] < 20)
@@ -331,7 +331,7 @@ public class SkillItem : MonoBehaviour
         }
         AudioMananger.GetAudioMananger().SoundPlay(DBMusic.Select);
         // Passes the slot index so the matching slot icon shows this card's sprite.
-        EventCenter.Broadcast(EventTypeEnum.ShowSkillImage, ItemImage.sprite, playinder, true);
+        EventCenter.Broadcast(EventTypeEnum.ShowSkillImage, ItemImage.sprite, poolIndex, true);
     }
 
     /// <summary>
@@ -340,7 +340,7 @@ public class SkillItem : MonoBehaviour
     void SelectClose(int ID)
     {
         // Clears only the other card's visuals. The save data slot is overwritten by the caller.
-        MonoSingleton<MediumManager>.Instance.SkillDic[ID].GetComponent<SkillItem>().CloseChioce();
+        MonoSingleton<MediumManager>.Instance.SkillDic[ID].GetComponent<SkillItem>().CloseChoice();
     }
 
     /// <summary>
@@ -360,7 +360,7 @@ public class SkillItem : MonoBehaviour
     /// <summary>
     /// Resets this card to the unequipped look without touching SkillPool.
     /// </summary>
-    public void CloseChioce()
+    public void CloseChoice()
     {
         ShakeTween.Kill();
         UpgradeShake.color = new Color(1, 1, 1, 0);

@@ -104,9 +104,9 @@ public class UILoadingPanel : UIBase
     }
     IEnumerator LoadScene()
     {
-       int a = ZombiesDataMananger.GetWaveTYpe(MonoSingleton<MediumManager>.Instance.SelectWave);
+       int waveType = ZombiesDataMananger.GetWaveType(MonoSingleton<MediumManager>.Instance.SelectWave);
         Debug.LogError(MonoSingleton<MediumManager>.Instance.SelectWave);
-        _async = SceneManager.LoadSceneAsync("场景"+a);
+        _async = SceneManager.LoadSceneAsync("场景"+waveType);
         // Keeps the new scene from replacing this panel before the bar reaches 100.
         _async.allowSceneActivation = false;
         yield return _async;

@@ -87,12 +87,12 @@ public class UIMainPanel : UIBase
         UIEventListener.GET(GIVE).DesOnClickEvent();
         UIEventListener.GET(bgClose).DesOnClickEvent();
     }
-    public void EeveAdd()
+    public void EventAdd()
     {
         UIEventListener.GET(bgClose).OnClick += (a) =>
         {
             ParisePanel.SetActive(false);
-            // Handlers are added each time the panel opens in EeveAdd. They must be removed on
+            // Handlers are added each time the panel opens in EventAdd. They must be removed on
             // close or the next open would stack duplicates.
             DesEvent();
         };
@@ -148,7 +148,7 @@ public class UIMainPanel : UIBase
             ParisePanel.transform.DOScale(Vector3.one, 0.3f);
             PariseConfirmcON.SetActive(true);
             PariseCut.SetActive(false);
-            EeveAdd();
+            EventAdd();
         };
         
         eventListener.OnMouseDown += (gb) =>

@@ -39,13 +39,13 @@ public class UISettingPanel : UIBase
         UIEventListener CheckListener = btn_Check.gameObject.AddComponent<UIEventListener>();
         UIEventListener Check1Listener = btn_Check1.gameObject.AddComponent<UIEventListener>();
         UIEventListener BackListener = btn_Back.gameObject.AddComponent<UIEventListener>();
-        UIEventListener QUIT = btn_Setting.gameObject.AddComponent<UIEventListener>();
+        UIEventListener QuitListener = btn_Setting.gameObject.AddComponent<UIEventListener>();
 
         // "M" toggles music and "S" toggles sound; any other string is treated as "S".
         CheckListener.OnMouseDown += (GameObject gb) => { Check("M"); };
         Check1Listener.OnMouseDown += (GameObject gb) => { Check("S"); };
         BackListener.OnMouseDown += (GameObject gb) => { ClosePanel(); };
-        QUIT.OnMouseDown += (GameObject gb) => { this.QUIT(); };
+        QuitListener.OnMouseDown += (GameObject gb) => { this.QUIT(); };
         SenSlider.onValueChanged.AddListener((float a)=> { SetSenSliderValue(); });
     }
 

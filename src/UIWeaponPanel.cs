@@ -455,7 +455,7 @@ public class UIWeaponPanel : UIBase
         if (NowSelect == obj) { return; }
         AudioMananger.Instance.SoundPlay(DBMusic.Click);
         NowSelect = obj;
-        tween_Noeselect=NowSelect.DOLocalMoveY(25f, 0.2f);
+        tween_NowSelect=NowSelect.DOLocalMoveY(25f, 0.2f);
        
         NowSelect.GetComponent<Image>().sprite = sprite_SmallSelect;
         if (LastSelect != null)
@@ -465,7 +465,7 @@ public class UIWeaponPanel : UIBase
         }
         LastSelect = obj;
     }
-    Tween tween_Noeselect;
+    Tween tween_NowSelect;
     private void WhitchWasSelect(int num)
     {
         AudioMananger.Instance.SoundPlay(DBMusic.Click);

@@ -7,7 +7,7 @@ using System;
 public class WaveDataStage
 {
     /// <summary>
-    /// Matched by GetWaveData and GetWaveTYpe. A missing ID gives null or WaveType 1 respectively.
+    /// Matched by GetWaveData and GetWaveType. A missing ID gives null or WaveType 1 respectively.
     /// </summary>
     public int ID;
     /// <summary>

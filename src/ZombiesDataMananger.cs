@@ -33,7 +33,7 @@ public class ZombiesDataMananger
     /// </summary>
     /// <param name="index"></param>
     /// <returns></returns>
-    public static int GetWaveTYpe(int index)
+    public static int GetWaveType(int index)
     {
         // A missing wave id gives WaveType 1, whereas GetWaveData returns null for the same case.
         WaveDataStage i = MyGame.m_waveDatas.Find((f) => { return f.ID == index; });

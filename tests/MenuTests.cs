@@ -97,7 +97,7 @@ public class MenuTests
         string tip = Text("UILoadingPanel/text_Tips");
         Assert.Contains(MyGame.m_tipsDatas, t => t.Content == tip);
         play.Do("wait 3");
-        Assert.Equal("场景" + ZombiesDataMananger.GetWaveTYpe(1), Scene);
+        Assert.Equal("场景" + ZombiesDataMananger.GetWaveType(1), Scene);
     }
 
     [Fact]
