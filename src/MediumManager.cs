@@ -44,7 +44,7 @@ public class MediumManager : MonoSingleton<MediumManager>
     /// <summary>
     /// Which reward the next video gives: 1 revive, 2 the Balance double reward, 3 the help skill.
     /// </summary>
-    public int WhitchAds;
+    public int WhichAds;
     /// <summary>
     /// Set after a lost mission, so the main menu points at the shops.
     /// </summary>

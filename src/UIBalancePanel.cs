@@ -318,7 +318,7 @@ public class UIBalancePanel :UIBase
         if (HaveGet)
             return;
         AudioMananger.GetAudioMananger().SoundPlay(DBMusic.Click);
-        MonoSingleton<MediumManager>.Instance.WhitchAds = 2;
+        MonoSingleton<MediumManager>.Instance.WhichAds = 2;
         MopubAdManager.Instance.ShowVideo();
 
     }

@@ -92,7 +92,7 @@ public class UICharacterPanel : UIBase
 
 	private GameObject go;
 
-	private int whitchFinger;
+	private int whichFinger;
 
 	private float Xrotate, Yrotate;
 
@@ -170,7 +170,7 @@ public class UICharacterPanel : UIBase
 		// running at once.
 		listener1.OnMouseDown += (s) =>
 		{
-			SetWhitchIsOnUI(true);
+			SetWhichIsOnUI(true);
 
 			StopCoroutine("Shot");
 			StartCoroutine("Shot");
@@ -180,7 +180,7 @@ public class UICharacterPanel : UIBase
 		{
 			Debug.Log(s.name + " OnMouseUp");
 
-			SetWhitchIsOnUI(false);
+			SetWhichIsOnUI(false);
 
 			StopCoroutine("Shot");
 			character.UpHand();
@@ -191,44 +191,44 @@ public class UICharacterPanel : UIBase
 		{
 			Debug.Log(s.name + " OnMouseUp");
 
-			SetWhitchIsOnUI(true);
+			SetWhichIsOnUI(true);
 
 			character.Reload(true);
 		};
 
 		listener2.OnMouseUp += (s) =>
 		{
-			SetWhitchIsOnUI(false);
+			SetWhichIsOnUI(false);
 
 
 		};
 
 		listener3.OnMouseDown += (s) =>
 		{
-			SetWhitchIsOnUI(true);
+			SetWhichIsOnUI(true);
 			character.Zoom();
 		};
 
         listener3.OnMouseUp += (s) =>
         {
-            SetWhitchIsOnUI(false);
+            SetWhichIsOnUI(false);
         };
 
         listener4.OnMouseDown += (s) =>
 		{
 
-			SetWhitchIsOnUI(true);
+			SetWhichIsOnUI(true);
 			character.Exchange();
 		};
 
         listener4.OnMouseUp += (s) =>
         {
-            SetWhitchIsOnUI(false);
+            SetWhichIsOnUI(false);
         };
 
         listenerSkill2.OnMouseDown += (s) =>
         {
-			SetWhitchIsOnUI(true);
+			SetWhichIsOnUI(true);
 			if (canUse[1])
 			{
 				
@@ -242,12 +242,12 @@ public class UICharacterPanel : UIBase
 
 		listenerSkill2.OnMouseUp += (s) =>
 		{
-			SetWhitchIsOnUI(false);
+			SetWhichIsOnUI(false);
 		};
 
 		listenerSkill.OnMouseDown += (s) =>
 		{
-			SetWhitchIsOnUI(true);
+			SetWhichIsOnUI(true);
 			if (canUse[0])
 			{
 				Skill(0);
@@ -260,12 +260,12 @@ public class UICharacterPanel : UIBase
 
         listenerSkill.OnMouseUp += (s) =>
         {
-            SetWhitchIsOnUI(false);
+            SetWhichIsOnUI(false);
         };
 
         listenerPause.OnMouseDown += (s) =>
 		{
-            SetWhitchIsOnUI(true);
+            SetWhichIsOnUI(true);
 			Time.timeScale = 0;
 			AudioMananger.Instance.SoundPlay(DBMusic.Click);
 			UIManager.Instance.PushPanel(UIPanelType.UISettingPanel);
@@ -273,7 +273,7 @@ public class UICharacterPanel : UIBase
 
 		listenerPause.OnMouseUp += (s) =>
 		{
-            SetWhitchIsOnUI(false);
+            SetWhichIsOnUI(false);
         };
 
 		listenerWatchAds.OnMouseDown += (s) =>
@@ -420,7 +420,7 @@ public class UICharacterPanel : UIBase
 	/// 设置当前是否按在屏幕上的UI上
 	/// </summary>
 	/// <param name="trueorfalse"></param>
-	void SetWhitchIsOnUI(bool trueorfalse)
+	void SetWhichIsOnUI(bool trueorfalse)
 	{
 		if (trueorfalse)
 		{
@@ -1273,7 +1273,7 @@ public class UICharacterPanel : UIBase
     /// </summary>
     public void OpenHpSkill()
     {
-        MediumManager.Instance.WhitchAds = 3;
+        MediumManager.Instance.WhichAds = 3;
         SuperHelpImage.gameObject.SetActive(false);
         skillindex = UnityEngine.Random.Range(0, Skillsprites.Length);
         SkilIcon.sprite = Skillsprites[skillindex];
@@ -1433,7 +1433,7 @@ public class UICharacterPanel : UIBase
 	{
 		AudioMananger.GetAudioMananger().SoundPlay(DBMusic.Click);
 
-		MediumManager.Instance.WhitchAds = 1;
+		MediumManager.Instance.WhichAds = 1;
 
 		MopubAdManager.Instance.ShowVideo();
 	}

@@ -40,14 +40,14 @@ public class UIMainPanel : UIBase
     private RectTransform rect;
     public GameObject[] BgPool = new GameObject[2];
 
-    public int WhitchBg;//当前场景
+    public int WhichBg;//当前场景
     public Image[] BlackImagePool = new Image[2];
     public Image LoadToBattlePanel;
     public Sprite[] RankSprite = new Sprite[12];
     public ParticleSystem SlideParticle;
     public ParticleSystem FailTipsPar;
     bool canclick = true;
-    int whitchOne;//两个场景的切换
+    int whichOne;//两个场景的切换
     int lastone; //场景动画里做遮罩做的透明度动画
     List<GameObject> ItemList = new List<GameObject>();
     GameObject Map;
@@ -237,7 +237,7 @@ public class UIMainPanel : UIBase
         nowWave = SaveManangr.Get.PlayerInfo.wave;
         // Nine missions per page, so wave 1..9 gives page 0 and wave 10 gives page 1. Wave 0 also
         // gives page 0 because integer division truncates toward zero.
-        WhitchBg = (nowWave - 1) / 9;
+        WhichBg = (nowWave - 1) / 9;
         LeftAndRightButton();
         SetTitleText("0");
 
@@ -328,11 +328,11 @@ public class UIMainPanel : UIBase
         {
             return;
         }
-        if (WhitchBg == 0)
+        if (WhichBg == 0)
         {
             return;
         }
-        WhitchBg--;
+        WhichBg--;
         LeftAndRightButton();
         SetLeftOrRight(0);
         SetTitleText("0");
@@ -347,11 +347,11 @@ public class UIMainPanel : UIBase
         }
         // The last page is the one LeftAndRightButton hides btn_Right on; a swipe calls this
         // method directly, so the bound is checked here too.
-        if (WhitchBg >= SaveData.PlayerInfo.MissionSNumList.Count / 10)
+        if (WhichBg >= SaveData.PlayerInfo.MissionSNumList.Count / 10)
         {
             return;
         }
-            WhitchBg++;
+            WhichBg++;
         LeftAndRightButton();
             SetLeftOrRight(1);
             SetTitleText("0");
@@ -359,7 +359,7 @@ public class UIMainPanel : UIBase
 
     void LeftAndRightButton()
     {
-        if (WhitchBg == 0)
+        if (WhichBg == 0)
         {
             btn_Left.gameObject.SetActive(false);
             btn_Right.gameObject.SetActive(true);
@@ -367,7 +367,7 @@ public class UIMainPanel : UIBase
         }
         // The last page is MissionSNumList.Count / 10. With 25 entries that is page 2, and the
         // right button is hidden there and the left one shown.
-        if (WhitchBg == SaveData.PlayerInfo.MissionSNumList.Count / 10)    //如果当前关卡数等于数量除10向下取整（要注意一下数量是负数除十再向下去整会变成-1）
+        if (WhichBg == SaveData.PlayerInfo.MissionSNumList.Count / 10)    //如果当前关卡数等于数量除10向下取整（要注意一下数量是负数除十再向下去整会变成-1）
         {
             btn_Left.gameObject.SetActive(true);
             btn_Right.gameObject.SetActive(false);
@@ -430,32 +430,32 @@ public class UIMainPanel : UIBase
     /// </summary>
     void SetLeftOrRight(int direc)
     {   
-        lastone = whitchOne;
+        lastone = whichOne;
         canclick = false;
-        // whitchOne toggles between the two pooled pages. NowBg must be set before
+        // whichOne toggles between the two pooled pages. NowBg must be set before
         // GetItemListInfo, which reads missions from the incoming page.
-        whitchOne = whitchOne == 0 ? 1: 0;
-        NowBg = BgPool[whitchOne];
+        whichOne = whichOne == 0 ? 1: 0;
+        NowBg = BgPool[whichOne];
         GetItemListInfo();
 
         if (direc == 0)
         {
-            BgPool[whitchOne].transform.localPosition = -vector;
+            BgPool[whichOne].transform.localPosition = -vector;
             BgPool[lastone].transform.DOLocalMoveX((vector.x), 1f).SetUpdate(true);
         }
         else
         {
-            BgPool[whitchOne].transform.localPosition = vector;
+            BgPool[whichOne].transform.localPosition = vector;
             BgPool[lastone].transform.DOLocalMoveX((-vector.x), 1f).SetUpdate(true);
         }
 
         // Only the incoming page's tween re-enables clicks. The outgoing page uses
         // SetUpdate(true), so it ignores the time scale.
-        BgPool[whitchOne].transform.DOLocalMoveX(0, 1f).OnComplete(()=> { canclick = true; });
+        BgPool[whichOne].transform.DOLocalMoveX(0, 1f).OnComplete(()=> { canclick = true; });
         //透明遮罩层移动（并且，当场景动画快要结束时候，再switch一下透明度）
-        BlackImagePool[whitchOne].DOFade(1f, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
+        BlackImagePool[whichOne].DOFade(1f, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
         {
-            BlackImagePool[whitchOne].DOFade(0f, 0.5f).SetEase(Ease.Linear);
+            BlackImagePool[whichOne].DOFade(0f, 0.5f).SetEase(Ease.Linear);
         });
         BlackImagePool[lastone].DOFade(1f, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
         {
@@ -489,7 +489,7 @@ public class UIMainPanel : UIBase
         // it is and turns the fog effect off.
         if (content == "0")
         {
-            text_NowStage.text = "STAGE " + (WhitchBg + 1);
+            text_NowStage.text = "STAGE " + (WhichBg + 1);
             // Fog only returns after the enter fade has completed and set canOpenFrog.
             if (canOpenFrog==true)
             {
@@ -553,9 +553,9 @@ public class UIMainPanel : UIBase
         }
         for (int i = 0; i < ItemList.Count; i++)
         {
-            // With WhitchBg 1 and i 0 this passes mission 10, compared against nowWave-1 cleared
+            // With WhichBg 1 and i 0 this passes mission 10, compared against nowWave-1 cleared
             // waves.
-            ItemList[i].transform.GetComponent<MissionItem>().SetStatus(nowWave - 1, (WhitchBg * 9 + i + 1));
+            ItemList[i].transform.GetComponent<MissionItem>().SetStatus(nowWave - 1, (WhichBg * 9 + i + 1));
         }
     }
 

@@ -240,8 +240,8 @@ public class UIMoneyPanel : UIBase
     /// <summary>
     /// 1 plays the money effect; any other value plays the coins effect.
     /// </summary>
-    void LoadObjToShow(int whitch) {
-        if (whitch == 1) {
+    void LoadObjToShow(int which) {
+        if (which == 1) {
             UIManager.Instance.LoadObjToShow("MoneyParticle", MoneyParticle.gameObject, 3, MoneyParticle.transform.parent, MoneyParticle.transform.localPosition, MoneyParticle.transform.localScale);
         }
         else {

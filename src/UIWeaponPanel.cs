@@ -123,13 +123,13 @@ public class UIWeaponPanel : UIBase
     //武器
     buttonListener_Main.OnMouseDown += ((GameObject gb) =>
         {
-            WhitchWasSelect(1);
+            WhichWasSelect(1);
 
         });
 
     buttonListener_with.OnMouseDown +=((GameObject gb) =>
         {
-            WhitchWasSelect(2);
+            WhichWasSelect(2);
 
         });
         Old_BigSprite= btn_MainWeapon.image.sprite;
@@ -256,7 +256,7 @@ public class UIWeaponPanel : UIBase
             SubWeaponName.text = "";
             Image_subWeapon.color = Color.clear;
             // With no sub weapon, the sub slot is preselected so the next equip fills it.
-            WhitchWasSelect(2);
+            WhichWasSelect(2);
 
         }
         else
@@ -264,7 +264,7 @@ public class UIWeaponPanel : UIBase
             SubWeaponName.text = gunDatas[subWeapon-1].Name;
             Image_subWeapon.sprite = gunSprites[subWeapon-1];
             Image_subWeapon.color = Color.white;
-            WhitchWasSelect(1);
+            WhichWasSelect(1);
         }
 
         tween.Kill();
@@ -274,57 +274,57 @@ public class UIWeaponPanel : UIBase
        tween= SlideParticle.transform.DOLocalMoveX(412f, 4f).SetLoops(-1, LoopType.Restart).SetEase(Ease.Linear);
     }
 
-    private void ShowTextAndSlider(int whitch,bool LevelUp=false)
+    private void ShowTextAndSlider(int which,bool LevelUp=false)
     {
 
-        level = Save.PlayerInfo.WeaponLevelList[whitch];
+        level = Save.PlayerInfo.WeaponLevelList[which];
         // Displayed values are base times 10 plus level, while the bar uses base plus level over
         // 20; e.g. Reload 5 at level 3 shows 53 and fills (5+3)/20 = 0.4.
-        ReloadNum.text = (gunDatas[whitch].Reload * 10 + level).ToString();
-        ReloadSlider.value = ((gunDatas[whitch].Reload+level)) / 20f;
+        ReloadNum.text = (gunDatas[which].Reload * 10 + level).ToString();
+        ReloadSlider.value = ((gunDatas[which].Reload+level)) / 20f;
 
-        ShootSpeedNum.text = (gunDatas[whitch].Firefate * 10+level).ToString();
-        ShootSlider.value = ((gunDatas[whitch].Firefate + level)) / 20f;
+        ShootSpeedNum.text = (gunDatas[which].Firefate * 10+level).ToString();
+        ShootSlider.value = ((gunDatas[which].Firefate + level)) / 20f;
 
         // Fire value is (shots per clip times ShotSpeed plus ReloadTime) times (SecondHurt plus
         // level) divided by shots per clip, where shots per clip is Clipsize plus BulletAdd times
         // level. E.g. clip 10, no BulletAdd, ShotSpeed 1, ReloadTime 2, SecondHurt 5, level 0
         // gives (10+2)*5/10 = 6.0. A zero clip size at level 0 divides by zero.
-        FireNum.text = (((gunDatas[whitch].BulletAdd * level + gunDatas[whitch].Clipsize) * gunDatas[whitch].ShotSpeed + gunDatas[whitch].ReloadTime) * ((gunDatas[whitch].SecondHurt + level))
-            / (gunDatas[whitch].BulletAdd * level + gunDatas[whitch].Clipsize)).ToString("f1");
-        FireSlider.value = (((gunDatas[whitch].BulletAdd * level + gunDatas[whitch].Clipsize) * gunDatas[whitch].ShotSpeed + gunDatas[whitch].ReloadTime) * ((gunDatas[whitch].SecondHurt + level))
-            / (gunDatas[whitch].BulletAdd * level + gunDatas[whitch].Clipsize)) / 50f;
+        FireNum.text = (((gunDatas[which].BulletAdd * level + gunDatas[which].Clipsize) * gunDatas[which].ShotSpeed + gunDatas[which].ReloadTime) * ((gunDatas[which].SecondHurt + level))
+            / (gunDatas[which].BulletAdd * level + gunDatas[which].Clipsize)).ToString("f1");
+        FireSlider.value = (((gunDatas[which].BulletAdd * level + gunDatas[which].Clipsize) * gunDatas[which].ShotSpeed + gunDatas[which].ReloadTime) * ((gunDatas[which].SecondHurt + level))
+            / (gunDatas[which].BulletAdd * level + gunDatas[which].Clipsize)) / 50f;
 
-        BulletNum.text = (gunDatas[whitch].Clipsize + gunDatas[whitch].BulletAdd * level).ToString();
-        BulletSlider.value = (gunDatas[whitch].Clipsize + gunDatas[whitch].BulletAdd * level) / 100f;
+        BulletNum.text = (gunDatas[which].Clipsize + gunDatas[which].BulletAdd * level).ToString();
+        BulletSlider.value = (gunDatas[which].Clipsize + gunDatas[which].BulletAdd * level) / 100f;
         // The small bars show the level-10 maximum; a level-up only changes the current bars, so
         // they are skipped then.
         if (!LevelUp)
         {
 
-            BulletSmallSlider.value = (gunDatas[whitch].Clipsize + gunDatas[whitch].BulletAdd * 10) / 100f;
-            FireSmallSlider.value = (((gunDatas[whitch].BulletAdd * 10 + gunDatas[whitch].Clipsize) * gunDatas[whitch].ShotSpeed + gunDatas[whitch].ReloadTime) * ((gunDatas[whitch].SecondHurt + 10))
-         / (gunDatas[whitch].BulletAdd * 10 + gunDatas[whitch].Clipsize)) / 50f;
-            ShootSmallSlider.value = ((gunDatas[whitch].Firefate+10)) / 20f;
-            ReloadSmallSlider.value = ((gunDatas[whitch].Reload+10)) / 20f;
+            BulletSmallSlider.value = (gunDatas[which].Clipsize + gunDatas[which].BulletAdd * 10) / 100f;
+            FireSmallSlider.value = (((gunDatas[which].BulletAdd * 10 + gunDatas[which].Clipsize) * gunDatas[which].ShotSpeed + gunDatas[which].ReloadTime) * ((gunDatas[which].SecondHurt + 10))
+         / (gunDatas[which].BulletAdd * 10 + gunDatas[which].Clipsize)) / 50f;
+            ShootSmallSlider.value = ((gunDatas[which].Firefate+10)) / 20f;
+            ReloadSmallSlider.value = ((gunDatas[which].Reload+10)) / 20f;
         }
-        text_Instruction.text = gunDatas[whitch].Instructions + "";
-        CenterName.text = gunDatas[whitch].Name;
-        text_WeaponLevel.text = Save.PlayerInfo.WeaponLevelList[whitch].ToString();
+        text_Instruction.text = gunDatas[which].Instructions + "";
+        CenterName.text = gunDatas[which].Name;
+        text_WeaponLevel.text = Save.PlayerInfo.WeaponLevelList[which].ToString();
 
 
         
         // Stops the previous rotation loop before starting one for the new weapon.
         StopCoroutine("WeaponShow");
-        StartCoroutine("WeaponShow", whitch);
+        StartCoroutine("WeaponShow", which);
 
         //显示购买界面
-        if (Save.PlayerInfo.playerWeaponList[whitch] == 1)
+        if (Save.PlayerInfo.playerWeaponList[which] == 1)
         {
             IsBuy(false);
-            ShowNeedMoney(whitch);
-            // The save stores one-based ids, so whitch plus 1 is compared.
-            if (Save.PlayerInfo.mainWeapon == whitch + 1 || Save.PlayerInfo.subWeapon == whitch + 1)
+            ShowNeedMoney(which);
+            // The save stores one-based ids, so which plus 1 is compared.
+            if (Save.PlayerInfo.mainWeapon == which + 1 || Save.PlayerInfo.subWeapon == which + 1)
             {
                 text_Equip.text = "EQUIPED";
             }
@@ -337,14 +337,14 @@ public class UIWeaponPanel : UIBase
         else
         {
             IsBuy(true);
-            text_NeedMoney.text = gunDatas[whitch].Price + "";
+            text_NeedMoney.text = gunDatas[which].Price + "";
             text_Equip.color = new Color(0.08627451f, 0.05490196f, 0.047058824f, 1f);
 
 
         
 
           // The buy button pulses only when the player can pay the price.
-          if(Save.PlayerInfo.money >= gunDatas[whitch].Price)
+          if(Save.PlayerInfo.money >= gunDatas[which].Price)
             {
                 TweenShake.Kill();
                 UpgradeShake.color = new Color(1, 1, 1, 0);
@@ -360,7 +360,7 @@ public class UIWeaponPanel : UIBase
 
         // equipNum is set only after WeaponShow has started, so WeaponShow first hides the weapon
         // shown before.
-        equipNum = whitch;
+        equipNum = which;
 
     }
     //升级或者购买
@@ -431,12 +431,12 @@ public class UIWeaponPanel : UIBase
       
     }
 
-    IEnumerator WeaponShow(int whitch)
+    IEnumerator WeaponShow(int which)
     {
         // equipNum still holds the previous weapon here, since ShowTextAndSlider updates it only
         // after starting this coroutine.
         weapon_Obj[equipNum].SetActive(false);
-        GameObject weapon = weapon_Obj[whitch];
+        GameObject weapon = weapon_Obj[which];
         weapon.SetActive(true);
         weapon.transform.localEulerAngles = initEuler;
         // Spins the model 0.1 degree per frame until it is stopped by name, so the speed follows
@@ -466,7 +466,7 @@ public class UIWeaponPanel : UIBase
         LastSelect = obj;
     }
     Tween tween_NowSelect;
-    private void WhitchWasSelect(int num)
+    private void WhichWasSelect(int num)
     {
         AudioMananger.Instance.SoundPlay(DBMusic.Click);
         nowSelect_Num = num;

@@ -380,7 +380,7 @@ public class BattleTests
         if (heal) Assert.True(Rig.playerdata.FortHp > hp + 400);
         play.Do("wait 2.6");
         if (!heal) Assert.Empty(Alive());
-        Assert.Equal(3, MediumManager.Instance.WhitchAds);
+        Assert.Equal(3, MediumManager.Instance.WhichAds);
     }
 
     [Fact]

@@ -1,19 +1,19 @@
 // Stands in for the MoPub ad service (rewarded videos and interstitials). There is no video to
 // show: a video counts as watched to its end at once, and its reward reaches the game as the
-// event that MediumManager.WhitchAds names when the video is asked for.
+// event that MediumManager.WhichAds names when the video is asked for.
 using UnityEngine;
 
 public class MopubAdManager : MonoSingleton<MopubAdManager>
 {
     /// <summary>
-    /// WhitchAds 1 revives by video (CallBackRevive with false), 2 pays Balance's multiplied
+    /// WhichAds 1 revives by video (CallBackRevive with false), 2 pays Balance's multiplied
     /// reward (BalanceDoubleReward), 3 gives the help skill (HPSkill); anything else gives nothing.
     /// </summary>
     public void ShowVideo()
     {
-        int whitchAds = MonoSingleton<MediumManager>.Instance.WhitchAds;
-        Debug.Log("MopubAdManager stand-in: video for reward " + whitchAds + " watched to its end");
-        switch (whitchAds)
+        int whichAds = MonoSingleton<MediumManager>.Instance.WhichAds;
+        Debug.Log("MopubAdManager stand-in: video for reward " + whichAds + " watched to its end");
+        switch (whichAds)
         {
             case 1:
                 EventCenter.Broadcast(EventTypeEnum.CallBackRevive, false);
