@@ -27,7 +27,7 @@ public class AniAttack :  FsmBase
         {
             return;
         }
-        satrtTime = Time.time;
+        startTime = Time.time;
 
         // Random.Range(0,10) returns 0 to 9, so 4 to 9 pass. Six starts in ten run ColliAction
         // instead of a clip.
@@ -41,21 +41,21 @@ public class AniAttack :  FsmBase
     public override void OnExit()
     {
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
     }
 
     public override void OnUpdate()
     {
         // While slowed, the wait doubles: an AttackTime of 1.5 becomes 3.
-        float Time = FsmMananger.IsMiuns ? AttackTime + AttackTime * 1f : AttackTime;
+        float attackTime = FsmMananger.IsMiuns ? AttackTime + AttackTime * 1f : AttackTime;
 
-        if (UnityEngine.Time.time - satrtTime > Time && !FsmMananger.GetAniIsPlay())
+        if (UnityEngine.Time.time - startTime > attackTime && !FsmMananger.GetAniIsPlay())
         {
             aniname = GetIsOwnAni();
             if (!aniname.Equals(""))
             {
                 Animation.CrossFade(aniname, 0.2f);
-                satrtTime = UnityEngine.Time.time;
+                startTime = UnityEngine.Time.time;
             }
         }
         else if (!Animation.isPlaying)
@@ -88,7 +88,7 @@ public class AniAttack :  FsmBase
         // The int overload of Random.Range excludes the maximum, so the suffix is always 1, e.g.
         // "Attack_L_1".
         string  name= ty + "_" + UnityEngine.Random.Range(1, 2);
-        Aniinfo = FsmMananger.GetAniClik(name);
+        Aniinfo = FsmMananger.GetAniClip(name);
         Aniinfo.speed = GetSpeed();
         UnityEngine.Debug.LogError(name);
         return name;

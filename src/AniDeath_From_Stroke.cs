@@ -21,14 +21,14 @@ public class AniDeath_From_Stroke : FsmBase
         {
             return;
         }
-        satrtTime = Time.time;
+        startTime = Time.time;
         Animation.Play(Aniname + "");
     }
     public override void OnExit()
     {
 
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
 
     }
 
@@ -36,7 +36,7 @@ public class AniDeath_From_Stroke : FsmBase
     {
         // After AttackTime, the clip is replayed, but only while the component is still playing
         // something.
-        if (Time.time - satrtTime > AttackTime)
+        if (Time.time - startTime > AttackTime)
         {
             if (Animation.isPlaying)
             {

@@ -22,7 +22,7 @@ public class AniEvent : MonoBehaviour
     private SkinnedMeshRenderer[] skinnedMeshRenderers;
 
 
-    public Texture2D NoisyPointTexturecOLOR;
+    public Texture2D NoisyPointTextureColor;
 
     public Texture2D MainsTextureZD;
     public Material[] materials;
@@ -49,23 +49,23 @@ public class AniEvent : MonoBehaviour
             {
                 // A 2 s clip gets its melt event at 1.5 s. The two other death clips melt only at
                 // their very end.
-                NewMethod(state.clip, "SatrtMelt", (state.clip.length) *0.75f);
+                AddClipEvent(state.clip, "SatrtMelt", (state.clip.length) *0.75f);
             }
             if (state.clip.name.Contains("Death_Shooting"))
             {
-                NewMethod(state.clip, "SatrtMelt", (state.clip.length));
+                AddClipEvent(state.clip, "SatrtMelt", (state.clip.length));
             }
 
             if (state.clip.name.Contains("Death_From_Stroke"))
             {
-                NewMethod(state.clip, "SatrtMelt", (state.clip.length));
+                AddClipEvent(state.clip, "SatrtMelt", (state.clip.length));
             }
             
             // Only Near attackers get the hit and sound events.
             if (state.clip.name.Contains("Attack")&& heroesData.AttackType == AttackType.Near)
             {
-                NewMethod(state.clip, "PlayerDamge", heroesData.AttackEventTime);
-                NewMethod(state.clip, "PlayerMusic", 0f);
+                AddClipEvent(state.clip, "PlayerDamge", heroesData.AttackEventTime);
+                AddClipEvent(state.clip, "PlayerMusic", 0f);
             }
 
             if (ZombiesBasic.specialZombiesBasic.SpecialEnemy == SpecialEnemy.Destruction
@@ -73,14 +73,14 @@ public class AniEvent : MonoBehaviour
             {
                 // The self-destruct hits three times as hard as a normal attack and fires at 75%
                 // of the clip.
-                NewMethod(state.clip, "AiDongGuaZibao", (state.clip.length * 3) / 4f, heroesData.Damage * 3);
+                AddClipEvent(state.clip, "AiDongGuaZibao", (state.clip.length * 3) / 4f, heroesData.Damage * 3);
             }
 
             if (state.clip.name.Contains(ZombiesBasic.aniBank.RunCollide.ToString())
                 || state.clip.name.Contains(ZombiesBasic.aniBank.WalkCollide.ToString())
             )
             {
-                NewMethod(state.clip, "PlayerDamge", (state.clip.length * 2) / 4f);
+                AddClipEvent(state.clip, "PlayerDamge", (state.clip.length * 2) / 4f);
                 // This speed is set again each time EventAdd runs. It is not added on top.
                 state.speed = 1.5f;
             }
@@ -96,7 +96,7 @@ public class AniEvent : MonoBehaviour
     /// Adds at most one event per function name to a clip. A later request for the same name on
     /// that clip is dropped. A damage of 0 falls back to heroesData.Damage.
     /// </summary>
-    public void NewMethod(AnimationClip animatorClipInfo, string evenname, float time, float damage = 0)
+    public void AddClipEvent(AnimationClip animatorClipInfo, string eventName, float time, float damage = 0)
     {
         if (damage == 0)
         {
@@ -104,13 +104,13 @@ public class AniEvent : MonoBehaviour
         }
 
         AnimationEvent animEvent = new AnimationEvent();
-        animEvent.functionName = evenname;
+        animEvent.functionName = eventName;
         animEvent.time = time;
         animEvent.floatParameter = damage;
         bool isAdd = false;
-        foreach (AnimationEvent m_animtiionEvents in animatorClipInfo.events)
+        foreach (AnimationEvent animationEvent in animatorClipInfo.events)
         {
-            if (m_animtiionEvents.functionName == evenname)
+            if (animationEvent.functionName == eventName)
             {
                 isAdd = true;
             }
@@ -120,18 +120,18 @@ public class AniEvent : MonoBehaviour
             animatorClipInfo.AddEvent(animEvent);
     }
 
-    public void AiDongGuaZibao(float damgae)
+    public void AiDongGuaZibao(float damage)
     {
         ZombiesBasic.ParticleSystem_destruction.Play();
         ZombiesBasic.specialZombiesBasic.TriggleEvent(heroesData.Special);
         ZombiesBasic.SetshadowTexture(false, 0);
-        // Hits every "LeftFoot" collider within 80 units, whatever the SKillLock check below
+        // Hits every "LeftFoot" collider within 80 units, whatever the SkillLock check below
         // decides.
-        RayTrrigle(damgae);
-        if (ZombiesBasic.SKillLock)
+        RayTriggle(damage);
+        if (ZombiesBasic.SkillLock)
         {
         
-            PlayerDamge(damgae);
+            PlayerDamge(damage);
         }
 
         float a = 2;
@@ -140,7 +140,7 @@ public class AniEvent : MonoBehaviour
             .OnComplete(() => { ZombiesBasic.M_die(); });
     }
 
-    private void RayTrrigle(float damage)
+    private void RayTriggle(float damage)
     {
         var hitColliders = Physics.OverlapSphere(transform.position, 80);
         for (int i = 0; i < hitColliders.Length; i++)
@@ -219,10 +219,10 @@ public class AniEvent : MonoBehaviour
 
         if (searchMaterials)
         {
-            int hem2 = 0;
+            int materialIndex = 0;
 
             MainsTextureZD = Resources.Load<Texture2D>("Texture2D/ZD");
-            NoisyPointTexturecOLOR = Resources.Load<Texture2D>("Texture2D/Color");
+            NoisyPointTextureColor = Resources.Load<Texture2D>("Texture2D/Color");
             skinnedMeshRenderers = transform.GetComponentsInChildren<SkinnedMeshRenderer>();
             materials = new Material[skinnedMeshRenderers.Length];
             for (int i = 0; i < skinnedMeshRenderers.Length; i++)
@@ -233,13 +233,13 @@ public class AniEvent : MonoBehaviour
                 Texture tex = mats.mainTexture;
                 mats.shader = Shader.Find("Unlit/DirectionAsh");
                 mats.SetTexture("_NoiseTex", MainsTextureZD);
-                mats.SetTexture("_RampTex", NoisyPointTexturecOLOR);
+                mats.SetTexture("_RampTex", NoisyPointTextureColor);
                 mats.SetTexture("_MainTex", tex);
                 mats.SetFloat("_Threshold", 0);
                 if (mats != null)
                 {
-                    materials[hem2] = mats;
-                    hem2++;
+                    materials[materialIndex] = mats;
+                    materialIndex++;
                 }
             }
         }

@@ -18,7 +18,7 @@ public class AniGet_Hit_L : FsmBase
     {
 
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
 
     }
     public override void OnUpdate()

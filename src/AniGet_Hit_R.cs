@@ -18,7 +18,7 @@ public class AniGet_Hit_R : FsmBase
     {
 
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
 
     }
     public override void OnUpdate()

@@ -17,7 +17,7 @@ public class AniGet_hit : FsmBase
     public override void OnExit()
     {
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
     }
     public override void OnUpdate()
     {

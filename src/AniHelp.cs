@@ -161,8 +161,8 @@ public class AniHelp : MonoBehaviour
         AniGet_hit M_AniGet_Hit = new AniGet_hit(Animation, AnimatorType.Get_hit_1, 0);
         M_FsmMananger.AddFsm(M_AniGet_Hit, AnimatorType.Get_hit_1);
 
-        AniGet_Hit_L M_AngGet_Hit_L = new AniGet_Hit_L(Animation, AnimatorType.Get_Hit_L_1, 0);
-        M_FsmMananger.AddFsm(M_AngGet_Hit_L, AnimatorType.Get_Hit_L_1);
+        AniGet_Hit_L M_AniGet_Hit_L = new AniGet_Hit_L(Animation, AnimatorType.Get_Hit_L_1, 0);
+        M_FsmMananger.AddFsm(M_AniGet_Hit_L, AnimatorType.Get_Hit_L_1);
 
 
         AniJump M_AniJump = new AniJump(Animation, AnimatorType.Jump_1, 0);

@@ -20,7 +20,7 @@ public class AniHit : FsmBase
         {
             return;
         }
-        satrtTime = Time.time;
+        startTime = Time.time;
         Animation.CrossFade( Aniname + "", 0.2f);
     }
 
@@ -28,7 +28,7 @@ public class AniHit : FsmBase
     {
         
             cutanimatorType = AnimatorType.None;
-            satrtTime = 0;
+            startTime = 0;
        
     }
 
@@ -36,7 +36,7 @@ public class AniHit : FsmBase
     {
         // Once AttackTime has passed, the clip replays, but only while the component is still
         // playing.
-        if (Time.time - satrtTime > AttackTime)
+        if (Time.time - startTime > AttackTime)
         {
             if (Animation.isPlaying)
             {

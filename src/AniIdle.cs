@@ -18,7 +18,7 @@ public class AniIdle : FsmBase
         {
             return;
         }
-        satrtTime = Time.time;
+        startTime = Time.time;
         // Speed is set before the cross-fade, so a slowed zombie starts idle at 0.2 of its speed.
         SetPlaySpeed(FsmMananger.IsMiuns);
         Animation.CrossFade(Aniname +"" , 0.2f);
@@ -27,14 +27,14 @@ public class AniIdle : FsmBase
     public override void OnExit()
     {
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
     }
 
     public override void OnUpdate()
     {
         // The speed is re-applied on each replay because the slowed flag may have changed since
         // the start.
-        if (Time.time - satrtTime > AttackTime)
+        if (Time.time - startTime > AttackTime)
         {
             if (Animation.isPlaying)
             {              

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class AniJitui : FsmBase
 {
-    public AniJitui(Animation aniamtion, AnimatorType animatorType, float time = 0)
+    public AniJitui(Animation animation, AnimatorType animatorType, float time = 0)
     {
-        m_FsmBase(aniamtion, animatorType, time);
+        m_FsmBase(animation, animatorType, time);
     }
 
     public override void OnStart(AnimatorType animator, bool CutType = false)
@@ -30,12 +30,12 @@ public class AniJitui : FsmBase
         {
             Animation.CrossFade(Aniname + "", 0.2f);
         }
-        satrtTime = Time.time;
+        startTime = Time.time;
     }
     public override void OnExit()
     {
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
 
     }
 

@@ -18,7 +18,7 @@ public class AniJump : FsmBase
     {
 
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
 
     }
     public override void OnUpdate()

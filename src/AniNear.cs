@@ -20,21 +20,21 @@ public class AniNear : FsmBase
         {
             return;
         }
-        satrtTime = Time.time;
+        startTime = Time.time;
         Animation.CrossFade(Aniname+"", 0.2f);
     }
 
     public override void OnExit()
     {
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
 
     }
 
     public override void OnUpdate()
     {
         // After AttackTime the clip is cross-faded again, but only while the component is playing.
-        if (Time.time - satrtTime > AttackTime)
+        if (Time.time - startTime > AttackTime)
         {
             if (Animation.isPlaying)
             {

@@ -23,7 +23,7 @@ public class AniRun : FsmBase
     {
 
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
 
     }
     /// <summary>

@@ -23,14 +23,14 @@ public class AniShot : FsmBase
         {
             return;
         }
-        satrtTime = Time.time;
+        startTime = Time.time;
         Animation.CrossFade(Aniname+"" , 0.2f);
     }
 
     public override void OnExit()
     {
         cutanimatorType = AnimatorType.None;
-        satrtTime = 0;
+        startTime = 0;
     }
 
     /// <summary>
@@ -40,10 +40,10 @@ public class AniShot : FsmBase
     public override void OnUpdate()
     {
         float attackTime = FsmMananger.IsMiuns? AttackTime+AttackTime*1f:AttackTime;
-        if (Time.time - satrtTime > attackTime)
+        if (Time.time - startTime > attackTime)
         {
             Animation.CrossFade(Aniname+"", 0.2f);
-            satrtTime = Time.time;
+            startTime = Time.time;
         }
         else if (!Animation.isPlaying)
         {

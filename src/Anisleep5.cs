@@ -17,7 +17,7 @@ public class Anisleep5 : FsmBase
         {
             return;
         }
-        satrtTime = Time.time;
+        startTime = Time.time;
         Animation.CrossFade( Aniname + "", 0.2f); 
     }
 
@@ -25,7 +25,7 @@ public class Anisleep5 : FsmBase
     {
         
             cutanimatorType = AnimatorType.None;
-            satrtTime = 0;
+            startTime = 0;
       
     }
 

@@ -241,7 +241,7 @@ public class CharacterControllerr : MonoBehaviour {
         bulletTrail = Bullet.GetComponent<TrailRenderer>();
         if (ReadWave._readWave != null)
         {
-            TotalZombieCount = ReadWave._readWave.GetEenemyCount;
+            TotalZombieCount = ReadWave._readWave.GetEnemyCount;
         }
 
         MaxHp = playerdata.Hp;

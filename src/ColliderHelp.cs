@@ -34,13 +34,13 @@ public class ColliderHelp : MonoBehaviour
                     if (item.GetComponent<BoxCollider>() != null)
                     {
                        
-                            NewMethod(item);
+                            TagBoneCollider(item);
 
                     }
                 }
                 else
                 {
-                    NewMethod(item);
+                    TagBoneCollider(item);
                 }
             }
                 
@@ -48,7 +48,7 @@ public class ColliderHelp : MonoBehaviour
         Debug.LogError("绑定完成~~~~~~~~~~~~~~");
     }
 
-    private void NewMethod(Transform item)
+    private void TagBoneCollider(Transform item)
     {
         if (item != null)
         {

@@ -9,7 +9,7 @@ public abstract class FsmBase
     public Animation Animation;
     public AnimatorType Aniname;
     public float AttackTime;
-    protected float satrtTime;
+    protected float startTime;
     protected AnimatorType cutanimatorType;
     protected float AniTime;
     protected float aniSpeed;
@@ -42,7 +42,7 @@ public abstract class FsmBase
         AttackTime = time;
         cutanimatorType = AnimatorType.None;
     }
-    public bool GteIsPaly()
+    public bool GetIsPlay()
     {
         return Animation.isPlaying;
     }
@@ -50,7 +50,7 @@ public abstract class FsmBase
     {
         Animation.Stop();
     }
-    public void OnGoPaly()
+    public void OnGoPlay()
     {
         Animation.Play();
         isMiuns = false;
@@ -70,7 +70,7 @@ public abstract class FsmBase
     {
         set{ aniSpeed = value; }
     }
-    public UnityEngine.AnimationState SetClick
+    public UnityEngine.AnimationState SetClip
     {
         set { Aniinfo = value; }
     }

@@ -27,7 +27,7 @@ public class FsmCom
     } 
     public void CutAniPlay(AnimatorType animatorType ,uint frame=0)
     {
-        M_FsmMananger.ChaneStatus(animatorType);
+        M_FsmMananger.ChangeStatus(animatorType);
     }
     public AnimatorType GetCurStatus()
     {

@@ -43,8 +43,8 @@ public class FsmMananger
     /// </summary>
     public void LoadIdelState()
     {
-        IdelAnimationState = GetAniClik(ZombiesBasic.aniBank.idel + "");
-        useAnimationState=GetAniClik(ZombiesBasic.aniBank.jitui + "");
+        IdelAnimationState = GetAniClip(ZombiesBasic.aniBank.idel + "");
+        useAnimationState=GetAniClip(ZombiesBasic.aniBank.jitui + "");
         ZombiesBasic.aniBank.AddAnimatorType(this, m_animation);
     }
 
@@ -59,10 +59,10 @@ public class FsmMananger
         {
             m_FsmBase.Add(animatorType, fsmBase);
             AnimationState animationState = null;
-            animationState = GetAniClik(animatorType + "");
+            animationState = GetAniClip(animatorType + "");
             if (animationState != null)
             {
-                fsmBase.SetClick = animationState;
+                fsmBase.SetClip = animationState;
             }
             // Attack_M takes Attack_L's data speed. Jitui_1 is fixed at 2, although GetAniSpeed
             // gives 1 for it.
@@ -91,7 +91,7 @@ public class FsmMananger
     /// <summary>
     /// 改变动画状态
     /// </summary>
-    public void ChaneStatus(AnimatorType animatorType)
+    public void ChangeStatus(AnimatorType animatorType)
     {
         // Once death by stroke has started, no further state change is accepted.
         if (ThisAnimatorType == AnimatorType.Death_From_Stroke_1)
@@ -136,7 +136,7 @@ public class FsmMananger
         return m_animation.IsPlaying(ThisAnimatorType+"");
     }
 
-    public bool UseAniPlayTimn()
+    public bool UseAniPlayTime()
     {
         // length * 0 is 0, so this is true once the knock-back clip's time is above zero.
         return useAnimationState.time > useAnimationState.length * 0f;
@@ -171,7 +171,7 @@ public class FsmMananger
     {
         if (ThisAnimatorType != AnimatorType.None)
         {
-            m_FsmBase[ThisAnimatorType].OnGoPaly();
+            m_FsmBase[ThisAnimatorType].OnGoPlay();
         }
     }
 
@@ -214,7 +214,7 @@ public class FsmMananger
     public bool GetAniIsPlayTComplete()
     {
 
-        return m_FsmBase[ThisAnimatorType].GteIsPaly();
+        return m_FsmBase[ThisAnimatorType].GetIsPlay();
 
 
     }
@@ -223,7 +223,7 @@ public class FsmMananger
     /// <summary>
     /// The last match wins when several states share a name. Returns null when none matches.
     /// </summary>
-    public AnimationState GetAniClik(string name)
+    public AnimationState GetAniClip(string name)
     {
         AnimationState animationState = null;
         foreach (AnimationState temp in m_animation)
@@ -291,11 +291,11 @@ public class FsmMananger
     /// </summary>
     public void SetIdelSpeed()
     {
-        float spped = GetAniSpeed(ZombiesBasic.aniBank.idel);
+        float speed = GetAniSpeed(ZombiesBasic.aniBank.idel);
         if (!IsMiuns)
-            IdelAnimationState.speed = spped;
+            IdelAnimationState.speed = speed;
         else
-            IdelAnimationState.speed =spped * 0.2f;
+            IdelAnimationState.speed =speed * 0.2f;
     }
     public void VerifyAniState()
     {

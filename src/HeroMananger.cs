@@ -22,21 +22,21 @@ public class HeroMananger : MonoBehaviour
     /// <summary>
     /// 正朝玩家移动的僵尸
     /// </summary>
-    private List<ZombiesBasic> ShotSatateZombies;
+    private List<ZombiesBasic> ShotStateZombies;
     /// <summary>
     /// 分配点位
     /// </summary>
     private bool isAccomplish = true;
 
     /// <summary>
-    /// Round-robin cursor for llocationPoint.
+    /// Round-robin cursor for AllocationPoint.
     /// </summary>
     private int pointindex;
 
     private void Awake()
     {
         _HeroMananger = this;
-        ShotSatateZombies = new List<ZombiesBasic>(); 
+        ShotStateZombies = new List<ZombiesBasic>(); 
     }
     /// <summary>
     /// 放入集合
@@ -51,7 +51,7 @@ public class HeroMananger : MonoBehaviour
     /// <summary>
     /// 从点位中取出物体
     /// </summary>
-    public Transform llocationPoint()
+    public Transform AllocationPoint()
     {
         // Wraps before reading, so a shrunk list stays in range. Throws if AttackPointDic is
         // empty. IsUse is ignored here.
@@ -133,12 +133,12 @@ public class HeroMananger : MonoBehaviour
     /// 已经在移动状态的僵尸
     /// </summary>
     /// <param name="zombiesBasic"></param>
-    public void ShotStateZombiessAdd(ZombiesBasic zombiesBasic)
+    public void ShotStateZombiesAdd(ZombiesBasic zombiesBasic)
     {
         // A zombie waits at most once, so it cannot be chosen twice.
-        if (!ShotSatateZombies.Contains(zombiesBasic))
+        if (!ShotStateZombies.Contains(zombiesBasic))
         {
-            ShotSatateZombies.Add(zombiesBasic);
+            ShotStateZombies.Add(zombiesBasic);
         }
     }
     /// <summary>
@@ -153,7 +153,7 @@ public class HeroMananger : MonoBehaviour
             // later zombie in the list.
             float dis = 10000;
             ZombiesBasic zombiesBasic = null;
-            foreach (var item in ShotSatateZombies)
+            foreach (var item in ShotStateZombies)
             {
                 float distance = Vector3.Distance(attackpoint.position, item.transform.position);
 
@@ -166,10 +166,10 @@ public class HeroMananger : MonoBehaviour
             }
             if (zombiesBasic != null)
             {
-                zombiesBasic.GetPoint(attackpoint);
+                zombiesBasic.SetPoint(attackpoint);
                 // Removed so the same zombie is not given a second point. With no zombie waiting,
                 // the point stays free.
-                ShotSatateZombies.Remove(zombiesBasic);
+                ShotStateZombies.Remove(zombiesBasic);
                 isAccomplish = true;
             }
         }
@@ -197,11 +197,11 @@ public class HeroMananger : MonoBehaviour
     /// 获取点位返回状态
     /// </summary>
     /// <returns></returns>
-    public bool GetPointIsProbability(bool NoerLong = true)
+    public bool GetPointIsProbability(bool NearOrLong = true)
     {
         // Returns false if the chosen list has a free point. Returns true when every point is
         // used, or the list is empty.
-        if (NoerLong)
+        if (NearOrLong)
         {
             for (int i = 0; i < AttackPointDic.Count; i++)
             {
@@ -250,8 +250,8 @@ public class HeroMananger : MonoBehaviour
     private void OnDestroy()
     {
         // The lists are nulled, so any call after destroy throws NullReferenceException.
-        ShotSatateZombies.Clear();
-        ShotSatateZombies = null;
+        ShotStateZombies.Clear();
+        ShotStateZombies = null;
 
         AttackPointDic.Clear();
         AttackPointDic = null;

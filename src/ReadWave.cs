@@ -23,7 +23,7 @@ public class ReadWave : MonoBehaviour
 
    
     //字典
-    public Dictionary<int, List<ZombiesBasic>> EenemyDic;
+    public Dictionary<int, List<ZombiesBasic>> EnemyDic;
 
     //怪物集合
     public List<ZombiesBasic> zombiesBasics;
@@ -37,7 +37,7 @@ public class ReadWave : MonoBehaviour
 
     private float StartTime;
     
-    public List<ZombiesBasic> camearvisibleList;
+    public List<ZombiesBasic> cameraVisibleList;
 
     private void Awake()
     {
@@ -56,9 +56,9 @@ public class ReadWave : MonoBehaviour
         // Spawn points must be loaded before InstanceEnemy picks from them. With no child
         // transforms, Random.Range(0,0) returns 0 and hatchTran[0] throws.
         LoadData();
-        EenemyDic = new Dictionary<int, List<ZombiesBasic>>();
+        EnemyDic = new Dictionary<int, List<ZombiesBasic>>();
         zombiesBasics = new List<ZombiesBasic>();
-        camearvisibleList = new List<ZombiesBasic>();
+        cameraVisibleList = new List<ZombiesBasic>();
         //实例怪物
         InstanceEnemy();
 
@@ -137,7 +137,7 @@ public class ReadWave : MonoBehaviour
         // restart is a new coroutine, and the current one then ends.
         yield return  new WaitForSeconds(1);
 
-        if (index < EenemyDic.Count)
+        if (index < EnemyDic.Count)
         {
             StartCoroutine("InsatnceWave");
         }
@@ -149,7 +149,7 @@ public class ReadWave : MonoBehaviour
     //当前等待的时间
     private float waittime;
     //是否解锁当前波数
-    private bool IsUnlocak = false;
+    private bool IsUnlock = false;
     /// <summary>
     /// 测试函数
     /// </summary>
@@ -170,17 +170,17 @@ public class ReadWave : MonoBehaviour
         for (int i = 0; i < levelData.Count; i++)
         {
    
-            // Keys run from 0 to count-1, so a key equals its wave index. GetEenemyCount, IsAllDie
+            // Keys run from 0 to count-1, so a key equals its wave index. GetEnemyCount, IsAllDie
             // and ReleaseEnemyObj rely on this.
-            EenemyDic.Add(i,new List<ZombiesBasic>());
+            EnemyDic.Add(i,new List<ZombiesBasic>());
             for (int j = 0; j < levelData[i].zombiesIdList.Count; j++)
             {
        
-                var prefar = levelData[i].zombiesIdList[j];
-                var obj = ZombiesResourcesPool.Get.GetZombiesObj(prefar);
+                var zombiesId = levelData[i].zombiesIdList[j];
+                var obj = ZombiesResourcesPool.Get.GetZombiesObj(zombiesId);
                 if (obj != null)
                 {
-                    ZombiesData zombiesData =  ZombiesDataMananger.GetHerdData(prefar);
+                    ZombiesData zombiesData =  ZombiesDataMananger.GetHeroData(zombiesId);
                     obj.transform.parent = transform.parent;
                     obj.transform.localScale = new Vector3(zombiesData.Scale,zombiesData.Scale,zombiesData.Scale);
                     // Parked far away and inactive until its wave is released.
@@ -192,8 +192,8 @@ public class ReadWave : MonoBehaviour
                     // The integer Random.Range excludes its upper bound, so this picks 0 or 1, an
                     // even split between running and walking.
                     zombies.MovezombieState = Random.Range(0, 2) == 0?GameEnum.ZombieState.Run:GameEnum.ZombieState.Walk;
-                    zombies.EnemyId = prefar;
-                    EenemyDic[i].Add(zombies);
+                    zombies.EnemyId = zombiesId;
+                    EnemyDic[i].Add(zombies);
                 }
                 else
                 {
@@ -201,20 +201,20 @@ public class ReadWave : MonoBehaviour
                 }
             }
         }
-        Debug.LogError(GetEenemyCount + "    怪物数量");
+        Debug.LogError(GetEnemyCount + "    怪物数量");
     }
 
     /// <summary>
     /// 怪物总数
     /// </summary>
-    public int GetEenemyCount
+    public int GetEnemyCount
     {
         get
         {
             int m_count = 0;
-            for (int i = 0; i < EenemyDic.Count; i++)
+            for (int i = 0; i < EnemyDic.Count; i++)
             {
-                for (int j = 0; j < EenemyDic[i].Count; j++)
+                for (int j = 0; j < EnemyDic[i].Count; j++)
                 {
                    m_count += 1;
                 }
@@ -229,9 +229,9 @@ public class ReadWave : MonoBehaviour
     /// <returns></returns>
     public bool IsAllDie()
     {
-        for (int i = 0; i < EenemyDic[index-1].Count; i++)
+        for (int i = 0; i < EnemyDic[index-1].Count; i++)
         {
-            if (EenemyDic[index - 1][i].m_Hp > 0)
+            if (EnemyDic[index - 1][i].m_Hp > 0)
                 return false;
         }
         return true;
@@ -242,9 +242,9 @@ public class ReadWave : MonoBehaviour
     /// </summary>
     public void SetAllIdel()
     {
-        for (int i = 0; i < EenemyDic[index - 1].Count; i++)
+        for (int i = 0; i < EnemyDic[index - 1].Count; i++)
         {
-            EenemyDic[index - 1][i].SetGrant();
+            EnemyDic[index - 1][i].SetGrant();
         }
     }
 
@@ -256,20 +256,20 @@ public class ReadWave : MonoBehaviour
     {
         // Fires the last-wave hint only when releasing the final wave of a level with two or more
         // waves. For example, with 3 waves it fires at index 2.
-        if (index == EenemyDic.Count-1 && EenemyDic.Count > 1)
+        if (index == EnemyDic.Count-1 && EnemyDic.Count > 1)
         {
             DamaHpManager._instance.LastHintMove();
         }
-        if (index < EenemyDic.Count)
+        if (index < EnemyDic.Count)
         {
-            for (var i = 0; i < EenemyDic[index].Count; i++)
+            for (var i = 0; i < EnemyDic[index].Count; i++)
             {
-                var enemyObj = EenemyDic[index][i];
+                var enemyObj = EnemyDic[index][i];
                 
                 // Each zombie's wait time is its position in the wave: 0, 1, 2 and so on.
                 enemyObj.GetWaitTime = i;
                 enemyObj.gameObject.SetActive(true);
-                enemyObj.point = HeroMananger._HeroMananger.llocationPoint();
+                enemyObj.point = HeroMananger._HeroMananger.AllocationPoint();
                 // Adding a zombie here is what makes FixedUpdate tick it.
                 zombiesBasics.Add(enemyObj);
             }
@@ -284,9 +284,9 @@ public class ReadWave : MonoBehaviour
         Debug.LogError(zombiesBasics.Count + "      count");
         // Acts only after every wave is released. It checks IsDie on the final wave alone, and the
         // local list hides the field of the same name.
-        if (index == EenemyDic.Count)
+        if (index == EnemyDic.Count)
         {
-            List<ZombiesBasic> zombiesBasics = EenemyDic[EenemyDic.Count -1];
+            List<ZombiesBasic> zombiesBasics = EnemyDic[EnemyDic.Count -1];
             for (int i = 0; i < zombiesBasics.Count; i++)
             {
                 if(!zombiesBasics[i].IsDie)
@@ -306,8 +306,8 @@ public class ReadWave : MonoBehaviour
     {
         // Above the wave count it does nothing. At exactly the count it skips the wait-time step
         // but still calls SetAllIdel.
-        if(index > EenemyDic.Count) return;
-        if (index < EenemyDic.Count )
+        if(index > EnemyDic.Count) return;
+        if (index < EnemyDic.Count )
         {
             WaveData waveData = wavePrefab.WaveDic[index];
             if (waveData.WaveType == GameEnum.WaveType.Time)
@@ -331,15 +331,15 @@ public class ReadWave : MonoBehaviour
     }
 
     /// <summary>
-    /// Called through the ZomAllDamage event. Damage reaches only zombies in camearvisibleList.
+    /// Called through the ZomAllDamage event. Damage reaches only zombies in cameraVisibleList.
     /// </summary>
     public void AllDamage(float damge , bool isAwared)
     {
-        for (int i = 0; i < camearvisibleList.Count; i++)
+        for (int i = 0; i < cameraVisibleList.Count; i++)
         {
-            if (camearvisibleList[i] != null)
+            if (cameraVisibleList[i] != null)
             {
-                camearvisibleList[i].Dmage(damge,isAwared);
+                cameraVisibleList[i].Dmage(damge,isAwared);
             }
         }
     }
@@ -348,19 +348,19 @@ public class ReadWave : MonoBehaviour
     /// Duplicates are ignored. The default argument adds a single null entry, which AllDamage
     /// skips.
     /// </summary>
-    public void AddCamearviewZombies(ZombiesBasic zombiesBasic = null)
+    public void AddCameraViewZombies(ZombiesBasic zombiesBasic = null)
     {
-        if (!camearvisibleList.Contains(zombiesBasic))
+        if (!cameraVisibleList.Contains(zombiesBasic))
         {
-            camearvisibleList.Add(zombiesBasic);
+            cameraVisibleList.Add(zombiesBasic);
         }
     }
-    public void RemoCamearZombies(ZombiesBasic zombiesBasic)
+    public void RemoveCameraZombies(ZombiesBasic zombiesBasic)
     {
-        if (camearvisibleList.Contains(zombiesBasic))
+        if (cameraVisibleList.Contains(zombiesBasic))
         {
             
-               camearvisibleList.Remove(zombiesBasic);
+               cameraVisibleList.Remove(zombiesBasic);
 
         }
     }
@@ -369,8 +369,8 @@ public class ReadWave : MonoBehaviour
     {
         zombiesBasics.Clear();
         zombiesBasics = null;
-        camearvisibleList.Clear();
-        camearvisibleList = null;
+        cameraVisibleList.Clear();
+        cameraVisibleList = null;
         // The listener is removed so EventCenter no longer calls this destroyed instance.
         EventCenter.RemoveListener<float,bool>(EventTypeEnum.ZomAllDamage,AllDamage);
     }
@@ -379,11 +379,11 @@ public class ReadWave : MonoBehaviour
     private IEnumerator WaitActie()
     {
         int m_index = 0;
-        if (m_index < EenemyDic[index].Count)
+        if (m_index < EnemyDic[index].Count)
         {
-            yield return new WaitForSeconds(EenemyDic[index][m_index].GetWaitTime);
-            EenemyDic[index][m_index].gameObject.SetActive(true);
-            EenemyDic[index][m_index].point = HeroMananger._HeroMananger.llocationPoint();
+            yield return new WaitForSeconds(EnemyDic[index][m_index].GetWaitTime);
+            EnemyDic[index][m_index].gameObject.SetActive(true);
+            EnemyDic[index][m_index].point = HeroMananger._HeroMananger.AllocationPoint();
             m_index += 1;
             StartCoroutine("WaitActie");
         }

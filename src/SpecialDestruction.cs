@@ -14,7 +14,7 @@ public class SpecialDestruction : SpecialBasic
     {
         OnGetState();
         zombiesSpecialStaet = GameEnum.ZombiesSpecialStaet.Update;
-        m_ZombiesBasic.SetNewMethod(false);
+        m_ZombiesBasic.SetBodyVisible(false);
     }
 
     /// <summary>

@@ -352,7 +352,7 @@ public class UICharacterPanel : UIBase
 
 		if (ReadWave._readWave != null)
 		{
-			TotalZombieCount = ReadWave._readWave.GetEenemyCount;
+			TotalZombieCount = ReadWave._readWave.GetEnemyCount;
 		}
 
 		EventCenter.AddListener<int>(EventTypeEnum.ShowNowBullet, SetNowBullet);

@@ -20,8 +20,8 @@ public class Zombies : ZombiesBasic
         {
             Plot();
         }
-        // StateMananger does nothing until SKillLock is set.
-        SKillLock = true;
+        // StateMananger does nothing until SkillLock is set.
+        SkillLock = true;
     }
 
     public override void OnUpdate()
@@ -59,16 +59,16 @@ public class Zombies : ZombiesBasic
 
     public void StateMananger()
     {
-        if (!SKillLock)
+        if (!SkillLock)
         {
             return;
         }
-        // A hit recorded by NewMethod is handled here exactly once, on the next frame. The
+        // A hit recorded by TakeHit is handled here exactly once, on the next frame. The
         // reaction plays, then M_hit and hitTag are cleared. Cure-type zombies have their running
         // ability stopped.
         if (M_hit == GameEnum.ZombieState.Hit)
         {
-            HitNewMethod2(hitTag);
+            HitReaction(hitTag);
             M_hit = GameEnum.ZombieState.One;
             hitTag = "";
             if (heroesData.Special == SpecialEnemy.Cure)
@@ -160,7 +160,7 @@ public class Zombies : ZombiesBasic
                 if (specialZombiesBasic.SpecialEnemy == SpecialEnemy.Destruction)
                 {
                     m_ZombieState = GameEnum.ZombieState.die;
-                    SKillLock = true;
+                    SkillLock = true;
                 }
                 else
                 {
@@ -209,10 +209,10 @@ public class Zombies : ZombiesBasic
     }
 
     /// <summary>
-    /// HItLocation is the body zone struck. Hits on a dead zombie are ignored. Unity rejects
+    /// HitLocation is the body zone struck. Hits on a dead zombie are ignored. Unity rejects
     /// isStopped on an inactive agent, hence the check.
     /// </summary>
-    public override void Hit(string HItLocation, float HitHp, Vector3 trans, bool isAwared = false, float dir = 0)
+    public override void Hit(string HitLocation, float HitHp, Vector3 trans, bool isAwared = false, float dir = 0)
     {
         if (m_ZombieState == GameEnum.ZombieState.die)
         {
@@ -223,11 +223,11 @@ public class Zombies : ZombiesBasic
             m_NavMeshAgent.isStopped = true;
         }
 
-        NewMethod(HItLocation, HitHp, trans, isAwared, dir);
+        TakeHit(HitLocation, HitHp, trans, isAwared, dir);
 
     }
 
-    private void NewMethod(string HItLocation, float HitHp, Vector3 trans, bool isAwared, float dir = 0)
+    private void TakeHit(string HitLocation, float HitHp, Vector3 trans, bool isAwared, float dir = 0)
     {
         if (m_Hp < 0)
             return;
@@ -251,7 +251,7 @@ public class Zombies : ZombiesBasic
                 return;
             }
         }
-        hitTag = HItLocation;
+        hitTag = HitLocation;
         // Lethal hit: hp is clamped to 0. A running zombie gets Headshot so AniCut picks the
         // Baotou clip. The death itself resolves in the next OnUpdate.
         if (m_Hp - HitHp <= 0)
@@ -289,36 +289,36 @@ public class Zombies : ZombiesBasic
 
         ParticleSystem.transform.position = trans;
         ParticleSystem.Play();
-        Hide(HItLocation, m_Hp, trans, dir);
+        Hide(HitLocation, m_Hp, trans, dir);
     }
 
     /// <summary>
     /// During Attack or Shout, only a short flinch is crossfaded and the state is kept. Otherwise
     /// the zombie switches to Hit and is knocked back.
     /// </summary>
-    void HitNewMethod2(string HItLocation)
+    void HitReaction(string HitLocation)
     {
         if (m_ZombieState != GameEnum.ZombieState.Attack && m_ZombieState != GameEnum.ZombieState.Shout)
         {
             m_ZombieState = GameEnum.ZombieState.Hit;
             currentState = GameEnum.ZombieState.Hit;
 
-            NewMethod2(HItLocation);
+            DashOrRetreat(HitLocation);
         }
         else
         {
-            NewMethodPlay(HItLocation);
+            CrossFadeZoneHitAni(HitLocation);
         }
     }
 
-    private void NewMethod2(string HItLocation)
+    private void DashOrRetreat(string HitLocation)
     {
         // WalkOutRunIsLock makes the dash roll happen at most once per zombie, and only for
         // walking Dash zombies. Critters always switch. Others roll Range(0,11), giving 0 to 10,
         // so values 0 to 5 switch: 6 of 11, about 55%.
         if (!WalkOutRunIsLock)
         {
-            if (!WalkCutWalk)
+            if (!WalkCutRun)
             {
                 if (specialZombiesBasic.SpecialEnemy == SpecialEnemy.Dash)
                 {
@@ -327,22 +327,22 @@ public class Zombies : ZombiesBasic
                         WalkOutRunIsLock = true;
                         if (heroesData.boos_Critters == GameEnum.Boos_Critters.Critters)
                         {
-                            WalkCutWalk = true;
+                            WalkCutRun = true;
                         }
                         else
                         {
                             int dashProbability = UnityEngine.Random.Range(0, 11);
                             if (dashProbability <= 5)
                             {
-                                WalkCutWalk = true;
+                                WalkCutRun = true;
                             }
                         }
                     }
                 }
             }
         }
-        // Once WalkCutWalk is set, every later hit triggers the ability instead of a knockback.
-        if (WalkCutWalk)
+        // Once WalkCutRun is set, every later hit triggers the ability instead of a knockback.
+        if (WalkCutRun)
         {
             specialZombiesBasic.TriggleEvent(heroesData.Special);
             return;
@@ -356,16 +356,16 @@ public class Zombies : ZombiesBasic
                 {
                     return;
                 }
-                SetRetreatAni(HItLocation);
+                SetRetreatAni(HitLocation);
             }
             else
             {
-                SetRetreatAni(HItLocation);
+                SetRetreatAni(HitLocation);
             }
         }
         else
         {
-            SetRetreatAni(HItLocation);
+            SetRetreatAni(HitLocation);
         }
     }
 
@@ -374,7 +374,7 @@ public class Zombies : ZombiesBasic
     /// non-null Tween blocks a second push until the first completes. Without a jitui clip, a zone
     /// hit clip plays instead.
     /// </summary>
-    public void SetRetreatAni(string HItLocation)
+    public void SetRetreatAni(string HitLocation)
     {
         if (FsmCom.IsLoadAni(aniBank.jitui))
         {
@@ -394,7 +394,7 @@ public class Zombies : ZombiesBasic
         }
         else
         {
-            NewMethod1(HItLocation);
+            PlayZoneHitAni(HitLocation);
         }
     }
 
@@ -423,35 +423,35 @@ public class Zombies : ZombiesBasic
         }
     }
 
-    private void NewMethod1(string HItLocation)
+    private void PlayZoneHitAni(string HitLocation)
     {
         m_NavMeshAgent.isStopped = true;
         // Zone strings other than those listed play no clip.
-        if (HItLocation == "L" || HItLocation == "armL")
+        if (HitLocation == "L" || HitLocation == "armL")
         {
             FsmCom.CutAniPlay(aniBank.attackhitL);
         }
-        if (HItLocation == "R" || HItLocation == "armR")
+        if (HitLocation == "R" || HitLocation == "armR")
         {
             FsmCom.CutAniPlay(aniBank.attackhitR);
         }
-        if (HItLocation == "middle" || HItLocation == "Head")
+        if (HitLocation == "middle" || HitLocation == "Head")
         {
             FsmCom.CutAniPlay(aniBank.attackhitM);
         }
     }
 
-    void NewMethodPlay(string HItLocation)
+    void CrossFadeZoneHitAni(string HitLocation)
     {
-        if (HItLocation == "L" || HItLocation == "armL")
+        if (HitLocation == "L" || HitLocation == "armL")
         {
             m_Animator.CrossFade(aniBank.attackhitL + "", 0.1f);
         }
-        if (HItLocation == "R" || HItLocation == "armR")
+        if (HitLocation == "R" || HitLocation == "armR")
         {
             m_Animator.CrossFade(aniBank.attackhitR + "", 0.1f);
         }
-        if (HItLocation == "middle" || HItLocation == "Head")
+        if (HitLocation == "middle" || HitLocation == "Head")
         {
             m_Animator.CrossFade(aniBank.attackhitM + "", 0.1f);
         }
@@ -551,7 +551,7 @@ public class Zombies : ZombiesBasic
             case GameEnum.ZombieState.Shout:
                 FsmCom.CutAniPlay(aniBank.shout);
                 // Shouting zombies are registered with HeroMananger.
-                HeroMananger._HeroMananger.ShotStateZombiessAdd(this);
+                HeroMananger._HeroMananger.ShotStateZombiesAdd(this);
                 break;
             default:
                 break;
@@ -617,7 +617,7 @@ public class Zombies : ZombiesBasic
         return IsLock;
     }
 
-    public override void NewAniBrand()
+    public override void NewAniBank()
     {
         aniBank = new AniBank();
         aniBank.m_AniBank(FsmCom.M_FsmMananger, m_Animator, heroesData, this);

@@ -80,7 +80,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
     /// <summary>
     /// 判断狗牛是否已经转到了跑
     /// </summary>
-    public bool WalkCutWalk;
+    public bool WalkCutRun;
     public SkinnedMeshRenderer head;
     public SkinnedMeshRenderer armL;
     public SkinnedMeshRenderer armR;
@@ -94,7 +94,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
     #endregion
     #region 抽象方法/ 或者虚方法
     //受击
-    public abstract void Hit(string HItLocation, float HitHp, Vector3 tran, bool isawared, float dir = 0);
+    public abstract void Hit(string HitLocation, float HitHp, Vector3 tran, bool isawared, float dir = 0);
     //受击
     public abstract void Hit(float damage, bool isawared);
     //长衫动画帧事件侦听
@@ -113,7 +113,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
     public abstract void OnUpdate();
     //获取僵尸HP的方法
     public abstract float GetHp();
-    public abstract void NewAniBrand();
+    public abstract void NewAniBank();
     //敌人切换状态
     public GameEnum.ZombieState m_ZombieState = GameEnum.ZombieState.One;
     public GameEnum.ZombieState MovezombieState = GameEnum.ZombieState.Walk;
@@ -124,22 +124,22 @@ public abstract class ZombiesBasic : MonoBehaviour {
     //停止
     public bool m_Stop = true;
     #endregion
-    public bool SKillLock = true;
+    public bool SkillLock = true;
     public GameEnum.ZombieState AuxiliaryState = GameEnum.ZombieState.One;
     private void OnEnable()
     {
-        // Only instances already set up by ActiveGetComment or disabled once before get here. A
+        // Only instances already set up by ActiveGetComponent or disabled once before get here. A
         // freshly instantiated prefab is enabled while IsActiva is still false, so it skips the
         // spawn sequence.
         if (!IsActiva) { return; }
         m_Stop = true;
-        SetNewMethod();
+        SetBodyVisible();
         float waittime = 0;
         // This tween is only a timer: the value goes from 0 to GetWaitTime over GetWaitTime
         // seconds and is never read. The spawn steps run when it completes.
         DOTween.To(() => waittime, f => waittime = f, GetWaitTime, GetWaitTime).SetAutoKill(true).OnComplete(() =>
         {
-            ReadWave._readWave.AddCamearviewZombies(this);
+            ReadWave._readWave.AddCameraViewZombies(this);
             // Move to the birth point before enabling the agent, so the agent starts from
             // BornAtpoint rather than the pooled position.
             transform.position = BornAtpoint.position;
@@ -174,7 +174,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
     /// 当僵尸人形2时候 开关一些不用的组件
     /// </summary>
     /// <param name="isopen"></param>
-    public void SetNewMethod(bool isopen = true)
+    public void SetBodyVisible(bool isopen = true)
     {
 
         if (head != null)
@@ -203,13 +203,13 @@ public abstract class ZombiesBasic : MonoBehaviour {
         // movement speed; for example, Speed 2 with AniScale 0.8 gives an agent speed of 1.6.
         AniScale = UnityEngine.Random.Range(ReadWave._readWave.coefficientMax, ReadWave._readWave.coefficientMIn);
         heroesData = new ZombiesData();
-        // GetHerdData returns the shared table row, or null when the id is missing. The copy keeps
+        // GetHeroData returns the shared table row, or null when the id is missing. The copy keeps
         // per-zombie changes out of the table.
-        heroesData = Clone.DeepCopy(ZombiesDataMananger.GetHerdData(id));
+        heroesData = Clone.DeepCopy(ZombiesDataMananger.GetHeroData(id));
         FsmCom = new FsmCom();
         FsmCom.M_FsmMananger = new FsmMananger();
         FsmCom.M_FsmMananger.LoadFsmMananger(this);
-        NewAniBrand();
+        NewAniBank();
 
         specialZombiesBasic = new SpecialZombiesBasicMananger(this);
         aniEvent.SetData(this);//征召动物回调
@@ -295,7 +295,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
     {
         // Removal from both wave lists must come first. AddZombiesObj deactivates the object,
         // which runs OnDisable.
-        ReadWave._readWave.RemoCamearZombies(this);
+        ReadWave._readWave.RemoveCameraZombies(this);
         ReadWave._readWave.RemoveBasic(this);
         ZombiesResourcesPool.Get.AddZombiesObj(EnemyId, this);
     }
@@ -329,11 +329,11 @@ public abstract class ZombiesBasic : MonoBehaviour {
         M_hit = GameEnum.ZombieState.One;
         m_NavMeshAgent.enabled = false;
         ZiBaoAttack = false;
-        WalkCutWalk = false;
+        WalkCutRun = false;
         IsDie = false;
     }
     //如果生成的时候报空看下路径  
-    public void ActiveGetComment()
+    public void ActiveGetComponent()
     {
         m_NavMeshAgent = transform.GetComponent<UnityEngine.AI.NavMeshAgent>();
         ParticleSystem = transform.Find("掉血2").GetComponent<ParticleSystem>();
@@ -360,7 +360,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
         IsActiva = true;
     }
     //该方法是控制屏幕血量显示的开关
-    public void CommenptInfo(bool trueOrFalse)
+    public void ComponentInfo(bool trueOrFalse)
     {
         // false hides the bar at once. true restores it only from fully hidden and leaves partial
         // alpha values alone.
@@ -394,7 +394,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
     /// 探头探脑
     /// </summary>
     /// <param name="tran"></param>
-    public void GetPoint(Transform tran)
+    public void SetPoint(Transform tran)
     {
         // Dead zombies keep their current target point.
         if (m_Hp <= 0) { return; }
@@ -406,9 +406,9 @@ public abstract class ZombiesBasic : MonoBehaviour {
     /// </summary>
     public void StopAniOrWaitMinusSpeed(GameEnum.AniSpeedType aniSpeedType, float SpeedTime = 0)
     {//用于特殊僵尸特殊逻辑
-        // SKillLock stays false for SpeedTime seconds and returns to true when the timer
+        // SkillLock stays false for SpeedTime seconds and returns to true when the timer
         // completes.
-        SKillLock = false;
+        SkillLock = false;
         float StopTime = 0;
         // The WaitTime branch only stores Waittime for a later Sleep and clears SkillisActive so
         // Sleep can run again. Speed is not touched.
@@ -437,7 +437,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
         // from MoveOrWalkspeed.
         DOTween.To(() => StopTime, f => StopTime = f, SpeedTime, SpeedTime).SetAutoKill(true).OnComplete(() =>
         {
-            SKillLock = true;
+            SkillLock = true;
             if (aniSpeedType == GameEnum.AniSpeedType.MinusSpeed)
             {
                 FsmCom.M_FsmMananger.IsMiuns = false;

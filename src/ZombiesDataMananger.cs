@@ -7,7 +7,7 @@ public class ZombiesDataMananger
     /// </summary>
     /// <param name="id"></param>
     /// <returns></returns>
-    public static ZombiesData GetHerdData(int id)
+    public static ZombiesData GetHeroData(int id)
     {
         // Returns the first row whose ID matches. When there is none, it logs and returns null.
         ZombiesData zd = null;
@@ -18,7 +18,7 @@ public class ZombiesDataMananger
         if (zd == null) { Debug.LogError(" 僵尸数据获取错误,表格暂未有次id~~~~~~~~~~~~~~~ " + id); return null; }
         return zd;
     }
-    public static ZombiesData GetHerdData(DBEnemy id)
+    public static ZombiesData GetHeroData(DBEnemy id)
     {
         ZombiesData zd = null;
         zd = MyGame.m_heroesDatas.Find(f =>

@@ -73,7 +73,7 @@ public class ZombiesResourcesPool : MonoBehaviour
         var gm = Instantiate(ResourceMananger.GetEnemyObj(id));
         var z = gm.GetComponent<ZombiesBasic>();
         z.transform.localScale = Vector3.zero;
-        z.ActiveGetComment();
+        z.ActiveGetComponent();
         AddZombiesObj(id, z);
     }
     /// <summary>

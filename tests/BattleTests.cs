@@ -310,12 +310,12 @@ public class BattleTests
         using Play play = Battle(skill0: 6);
         ZombiesBasic zombie = NearerThan(play, 150);
         ThrowAt(play, zombie, "btn_Skill1");
-        Until(play, () => !zombie.SKillLock, 3);
+        Until(play, () => !zombie.SkillLock, 3);
         Assert.True(Rig.FpsCamera.GetComponent<Colorful.WhiteBalance>().enabled);
         play.Do("wait 2.8");
-        Assert.False(zombie.SKillLock);
+        Assert.False(zombie.SkillLock);
         play.Do("wait 0.4");
-        Assert.True(zombie.SKillLock);
+        Assert.True(zombie.SkillLock);
     }
 
     [Fact]

@@ -40,7 +40,7 @@ public class ZombieTests
         }
     }
 
-    static List<ZombiesBasic> Wave(int i) { return ReadWave._readWave.EenemyDic[i]; }
+    static List<ZombiesBasic> Wave(int i) { return ReadWave._readWave.EnemyDic[i]; }
 
     /// <summary>
     /// A bullet's hit on the body part with this tag, as CharacterControllerr lands it.
@@ -76,7 +76,7 @@ public class ZombieTests
     {
         using var play = Battle(1);
         var level = MediumManager.Instance.LevelData.listLevelDatas.Find(l => l.Level == 1).waveDatas;
-        Assert.Equal(level.Select(w => w.zombiesIdList), ReadWave._readWave.EenemyDic.Values.Select(w => w.Select(z => z.EnemyId)));
+        Assert.Equal(level.Select(w => w.zombiesIdList), ReadWave._readWave.EnemyDic.Values.Select(w => w.Select(z => z.EnemyId)));
         Assert.All(Wave(0).Concat(Wave(1)), z => Assert.False(z.gameObject.activeSelf));
 
         play.Do("wait 2.1");
