@@ -89,7 +89,7 @@ public class AniEvent : MonoBehaviour
 
     public void PlayerMusic()
     {
-        AudioMananger.GetAudioMananger().PalyerEmenySoundPlay(heroesData.attack, 1f, transform);
+        AudioMananger.GetAudioMananger().PlayerEnemySoundPlay(heroesData.attack, 1f, transform);
     }
 
     /// <summary>

@@ -77,7 +77,7 @@ public class AudioMananger : MonoBehaviour
     /// <summary>
     /// A zombie's sound (attack, hit, death).
     /// </summary>
-    public void PalyerEmenySoundPlay(DBMusic music, float volume = 1, Transform tran = null)
+    public void PlayerEnemySoundPlay(DBMusic music, float volume = 1, Transform tran = null)
     {
         enemyIndex = Play(enemySources, enemyIndex, music, volume, 1);
     }

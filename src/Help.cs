@@ -64,13 +64,13 @@ public static class Help
                 {
                     for (int k = 0; k < waveDatas[i].dBEnemies[j].dBEnemies.Count; k++)
                     {
-                        Class.DbEnemyId dbEnemyList = waveDatas[i].dBEnemies[j].dBEnemies[k];
+                        Class.DbEnemyId dbEnemyId = waveDatas[i].dBEnemies[j].dBEnemies[k];
                         // 0 means not found, so an entry whose real ID is 0 cannot be told apart
                         // from a missing one.
-                        int id = GetId(dbEnemyList.dBEnemy);
+                        int id = GetId(dbEnemyId.dBEnemy);
                         if (id != 0)
                         {
-                            dbEnemyList.id = id;
+                            dbEnemyId.id = id;
                         }
                         else
                         {
@@ -97,7 +97,7 @@ public static class Help
         ZombiesData found = zombiesDatas.Find(f => f.DBEnemy == dBEnemy);
         return found != null ? found.ID : 0;
     }
-    public static T ToEnemy<T>(this string name)
+    public static T ToEnum<T>(this string name)
     {
         // Enum.Parse throws ArgumentException on a name that is not a member of T.
         return (T)Enum.Parse(typeof(T), name);
@@ -150,7 +150,7 @@ public static class Help
     public static void WaveDataLoad()
     {
         // zombiesdata is cleared first, so the tiers are rebuilt from the current GameDB on each
-        // run. ZpmbiesDatacClassify's Add calls would throw on existing keys.
+        // run. ZombiesDataClassify's Add calls would throw on existing keys.
         zombiesdata = null;
         GameDB = Resources.Load<GameDB>("AssetsBundle/Data");
         List<ZombiesData> zombiesDatas = GameDB.ZombiesData;
@@ -160,7 +160,7 @@ public static class Help
         if (zombiesdata == null)
         {
             zombiesdata = new Dictionary<GameEnum.Boos_Critters, Dictionary<ZombiesLevel, List<int>>>();
-            ZpmbiesDatacClassify(zombiesDatas);
+            ZombiesDataClassify(zombiesDatas);
         }
         LoadData(waveDataStage);
     }
@@ -191,13 +191,13 @@ public static class Help
             // lists.
             GetZombiesData(waveDataStage.BossLevel, waveDataStage.bossCount, GameEnum.Boos_Critters.Boss);
             // The cast truncates. A quotient of 6.67 gives 6 critters.
-            GetZombiesData(waveDataStage.Level, (int)GetZOmbiesSumAtk(waveDataStage.Level, waveDataStage.Wave), GameEnum.Boos_Critters.Critters);
+            GetZombiesData(waveDataStage.Level, (int)GetZombiesSumAtk(waveDataStage.Level, waveDataStage.Wave), GameEnum.Boos_Critters.Critters);
             Class.waveData waveData = new Class.waveData();
             waveData.wave = i;
             waveData.zombiesIdList = new List<int>();
             // Only the last wave (index WaveCount - 1) is flagged to receive bosses. Wave numbers
             // start at 0.
-            RnadomZombiesData(waveDataStage, waveData, i== waveDataStage.WaveCount-1,i);
+            RandomZombiesData(waveDataStage, waveData, i== waveDataStage.WaveCount-1,i);
             levelData.waveDatas.Add(waveData);
         }
     }
@@ -206,9 +206,9 @@ public static class Help
     /// 获取要混合怪物的数量
     /// </summary>
     /// <param name="Level"></param>
-    /// <param name="sunAtk"></param>
+    /// <param name="waveAtk"></param>
     /// <returns></returns>
-    public static float GetZOmbiesSumAtk(string Level,float sunAtk)
+    public static float GetZombiesSumAtk(string Level,float waveAtk)
     {
         // The target attack is divided by the average ATK of the first critter in each tier
         // letter. With "AB", ATK 10 and 20 average to 15, so 90 gives 6. A tier with no critters
@@ -220,10 +220,10 @@ public static class Help
             Enum.TryParse(item + "", out ZombiesLevel zombiesLevel);
             sumAtk += GetZombiesData(zombiesdata[GameEnum.Boos_Critters.Critters][zombiesLevel][0]).ATK;
         }
-        return sunAtk / (sumAtk / Level.Length);
+        return waveAtk / (sumAtk / Level.Length);
     }
 
-    public static void RnadomZombiesData(WaveDataStage wave,Class.waveData waveData,bool isEndWave,int index)
+    public static void RandomZombiesData(WaveDataStage wave,Class.waveData waveData,bool isEndWave,int index)
     {
         zombiesId = new List<int>();
         float waveAtk = wave.Wave + wave.Wave*(index*0.05f);
@@ -247,15 +247,15 @@ public static class Help
             int addId = 0;
             // The critter whose ATK is closest to the gap is picked, with later entries winning
             // ties. With a gap of 12, ATKs 10 and 15 are 2 and 3 away, so 10 is picked.
-            float no = Mathf.Abs(zombieAtk - waveAtk);
+            float gap = Mathf.Abs(zombieAtk - waveAtk);
             float min = 100000;
             for (int i = 0; i < crittersList.Count; i++)
             {
-                float ij = Mathf.Abs(GetZombiesData(crittersList[i]).ATK - no);
-                if (ij <= min)
+                float distance = Mathf.Abs(GetZombiesData(crittersList[i]).ATK - gap);
+                if (distance <= min)
                 {
                     addId = crittersList[i];
-                    min = ij;
+                    min = distance;
                 }
             }
             // addId stays 0 when crittersList is empty, and then nothing changes.
@@ -402,14 +402,14 @@ public static class Help
     /// Sorts IDs into tiers A to D for bosses and critters. Entries with any other Level are
     /// dropped. Every enum value still gets a list, empty beyond D.
     /// </summary>
-    public static void ZpmbiesDatacClassify(List<ZombiesData> zombiesDatas)
+    public static void ZombiesDataClassify(List<ZombiesData> zombiesDatas)
     {
         List<int> zombiesDataA = new List<int>();
         List<int> zombiesDataB = new List<int>();
         List<int> zombiesDataC = new List<int>();
         List<int> zombiesDataD = new List<int>();
 
-        List<int> Bz = new List<int>();
+        List<int> Ba = new List<int>();
         List<int> Bb = new List<int>();
         List<int> Bc = new List<int>();
         List<int> Bd = new List<int>();
@@ -424,7 +424,7 @@ public static class Help
                 case ZombiesLevel.A:
                     if (item.boos_Critters == GameEnum.Boos_Critters.Boss)
                     {
-                        Bz.Add(item.ID);
+                        Ba.Add(item.ID);
                     }
                     else
                     {
@@ -480,7 +480,7 @@ public static class Help
             {
                 case ZombiesLevel.A:
                     critters[item] = zombiesDataA;
-                    boss[item] = Bz;
+                    boss[item] = Ba;
                     break;
                 case ZombiesLevel.B:
                     critters[item] = zombiesDataB;

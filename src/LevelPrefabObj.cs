@@ -9,9 +9,9 @@ public class LevelPrefabObj
     /// <summary>
     /// Level holds the asset name passed in by LoadLevelObject.
     /// </summary>
-    public LevelPrefabObj(string index, GameObject gameObject)
+    public LevelPrefabObj(string level, GameObject gameObject)
     {
-        Level = index;
+        Level = level;
         LevelPrefab = gameObject;
     }
 }

@@ -14,7 +14,7 @@ public class LogServerManager : MonoSingleton<LogServerManager>
     private string url = NetEngine.Config.LOGSERVERURL;
     // Start is called before the first frame update
     //数据展示键
-    Dictionary<string, NeedSend> ma = new Dictionary<string, NeedSend>();
+    Dictionary<string, NeedSend> EventDic = new Dictionary<string, NeedSend>();
     Dictionary<string, Stage> StageDic = new Dictionary<string, Stage>();
 
     string EventName;
@@ -57,8 +57,8 @@ public class LogServerManager : MonoSingleton<LogServerManager>
         Init();
         // The dictionary is a shared field, and each call overwrites the single "event" key, so
         // the JSON body is always {"event":{...}} with one record.
-        ma["event"] = obj;
-        string str = JsonConvert.SerializeObject(ma);
+        EventDic["event"] = obj;
+        string str = JsonConvert.SerializeObject(EventDic);
         UnityWebRequest request = new UnityWebRequest(url, "POST");
         byte[] bodyRaw = System.Text.Encoding.UTF8.GetBytes(str);
 

@@ -12,9 +12,9 @@ public class ReAudio
     /// <summary>
     /// Pairs a music key with its clip. The field named GameObject holds an AudioClip.
     /// </summary>
-    public ReAudio(DBMusic dBEnemy, AudioClip gameObject = null)
+    public ReAudio(DBMusic dBMusic, AudioClip gameObject = null)
     {
-        this.Audio = dBEnemy;
+        this.Audio = dBMusic;
         GameObject = gameObject;
     }
 }

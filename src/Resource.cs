@@ -72,8 +72,8 @@ public class Resource : UnityEngine.MonoBehaviour
     /// Load一个文件夹下的资源
     /// </summary>
     /// <param name="path"></param>
-    /// <param name="isTOrF"></param>
-    public void LoadEnemyObj(string path,bool isTOrF = true)
+    /// <param name="isEnemy"></param>
+    public void LoadEnemyObj(string path,bool isEnemy = true)
     {
         if (!System.IO.Directory.Exists("Assets/Resources/" + path))
         {
@@ -82,7 +82,7 @@ public class Resource : UnityEngine.MonoBehaviour
         }
 
         //敌人资源
-        if (isTOrF)
+        if (isEnemy)
         {
            
             if (reEnemyObjs == null)
@@ -98,7 +98,7 @@ public class Resource : UnityEngine.MonoBehaviour
             {
                 // Each asset's name is converted to its DBEnemy key, so asset names must match the
                 // enum.
-                var reEnemyObj = new ReEnemyObj(o.name.ToEnemy<DBEnemy>(), o);
+                var reEnemyObj = new ReEnemyObj(o.name.ToEnum<DBEnemy>(), o);
                 reEnemyObjs.Add(reEnemyObj);
             }
         }
@@ -115,8 +115,8 @@ public class Resource : UnityEngine.MonoBehaviour
             foreach (var o in UnityEngine.Resources.LoadAll<UnityEngine.AudioClip>(path))
             {
                 // Audio clip names are converted to DBMusic keys the same way.
-                var reEnemyObj = new ReAudio(o.name.ToEnemy<DBMusic>(), o);
-                reReAudio.Add(reEnemyObj);
+                var reAudio = new ReAudio(o.name.ToEnum<DBMusic>(), o);
+                reReAudio.Add(reAudio);
             }
         }
 

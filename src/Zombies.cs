@@ -270,7 +270,7 @@ public class Zombies : ZombiesBasic
                 M_hit = GameEnum.ZombieState.Headshot;
             }
             m_ZombieState = GameEnum.ZombieState.die;
-            AudioMananger.GetAudioMananger().PalyerEmenySoundPlay(heroesData.death, 1f, transform);
+            AudioMananger.GetAudioMananger().PlayerEnemySoundPlay(heroesData.death, 1f, transform);
         }
         else
         {
@@ -279,7 +279,7 @@ public class Zombies : ZombiesBasic
             M_hit = GameEnum.ZombieState.Hit;
             ShowDmageText(HitHp, false, trans);
             m_Hp -= HitHp;
-            AudioMananger.GetAudioMananger().PalyerEmenySoundPlay(heroesData.behit, 1f, transform);
+            AudioMananger.GetAudioMananger().PlayerEnemySoundPlay(heroesData.behit, 1f, transform);
             // A Resurgence-type zombie that survives a hit recovers, once per cooling.
             if (heroesData.Special == SpecialEnemy.Resurgence)
             {
@@ -414,12 +414,12 @@ public class Zombies : ZombiesBasic
             }
             m_Hp = 0;
             m_ZombieState = GameEnum.ZombieState.blowUp;
-            AudioMananger.GetAudioMananger().PalyerEmenySoundPlay(heroesData.death, 1f, transform);
+            AudioMananger.GetAudioMananger().PlayerEnemySoundPlay(heroesData.death, 1f, transform);
         }
         else
         {
             m_Hp -= damage;
-            AudioMananger.GetAudioMananger().PalyerEmenySoundPlay(heroesData.behit, 1f, transform);
+            AudioMananger.GetAudioMananger().PlayerEnemySoundPlay(heroesData.behit, 1f, transform);
         }
     }
 

@@ -262,7 +262,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
                 head.enabled = false;
                 ParticleSystem_squirtBlood.Play();
                 ParticleSystem_BaoTou.Play();
-                AudioMananger.GetAudioMananger().PalyerEmenySoundPlay(DBMusic.headshot);
+                AudioMananger.GetAudioMananger().PlayerEnemySoundPlay(DBMusic.headshot);
                 EventCenter.Broadcast(EventTypeEnum.ShowZombiesHead, vector3, dir);
                 return;
             }
@@ -275,7 +275,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
             {
                 attackState.SetIsDie(AnimatorType.Attack_L, true);
                 armL.enabled = false;
-                AudioMananger.GetAudioMananger().PalyerEmenySoundPlay(DBMusic.boomhead, 1, transform);
+                AudioMananger.GetAudioMananger().PlayerEnemySoundPlay(DBMusic.boomhead, 1, transform);
             }
         }
         if (armR != null && tag == "armR" && hp <= heroesData.Hp / 2)
@@ -284,7 +284,7 @@ public abstract class ZombiesBasic : MonoBehaviour {
             {
                 attackState.SetIsDie(AnimatorType.Attack_R, true);
                 armR.enabled = false;
-                AudioMananger.GetAudioMananger().PalyerEmenySoundPlay(DBMusic.boomhead, 1, transform);
+                AudioMananger.GetAudioMananger().PlayerEnemySoundPlay(DBMusic.boomhead, 1, transform);
             }
         }
     }
