@@ -64,8 +64,7 @@ public class SpecialZombiesBasicMananger
         }
 
         specialBasic = zombiesDic[specialEnemy];
-        var WaitBack = specialBasic.GetZombiesSpecialStaet();
-        if (WaitBack == GameEnum.ZombiesSpecialStaet.None)
+        if (specialBasic.GetZombiesSpecialStaet() == GameEnum.ZombiesSpecialStaet.None)
         {
             specialBasic.OnStart();
         }

@@ -774,8 +774,7 @@ public class UICharacterPanel : UIBase
 		if (start.x > last.x)
 		{
 			// Yaw is negated so that dragging right turns right. Example: reduceX = -60 and limit
-			// 10 gives Yrotate = 3.75 / 120 * 60 = 3.75 degrees... more exactly -60 / 120 * -10 =
-			// 5 degrees.
+			// 10 gives Yrotate = -60 / 120 * -10 = 5 degrees.
 			Yrotate = reduceX / 120 * -limit;
 		}
 		else if (start.x < last.x)

@@ -170,8 +170,7 @@ public class UIManager : MonoBehaviour
             return;
         }
         //打开栈顶
-        UIBase panel2 = panelStack.Peek();
-        panel2.OnResume();
+        panelStack.Peek().OnResume();
     }
 
     /// <summary>
